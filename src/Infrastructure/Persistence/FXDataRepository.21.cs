@@ -1,0 +1,115 @@
+using FSevice.Domain.Interfaces;
+using System;
+using System.Collections.Generic;
+using System.Data.OleDb;
+using System.Dynamic;
+
+namespace FService.Infrastructure.Persistence
+{
+    public partial class FXDataRepository : IDataRepository
+    {
+        /// <summary>
+        /// Returns the stock movements dated strictly between ini and fin, one ExpandoObject per
+        /// row. If an OleDbException occurs, the rows read so far are returned instead of an error.
+        /// </summary>
+        public List<ExpandoObject> getMovsAlmacen(DateTime ini, DateTime fin)
+        {
+            List<ExpandoObject> list = new List<ExpandoObject>();
+            try
+            {
+                using (OleDbConnection conn = new OleDbConnection(this.connectionString))
+                {
+                    // Both bounds are strict, so rows dated exactly at ini or fin are left out.
+                    // OleDb binds "?" markers by position, so the parameters must be added in this
+                    // order: ini first, then fin.
+                    OleDbCommand command = new OleDbCommand("select * from movtosalmacen where fecha > ? and fecha < ? ;", conn);
+                    command.Parameters.Add(new OleDbParameter("?", ini));
+                    command.Parameters.Add(new OleDbParameter("?", fin));
+                    conn.Open();
+                    OleDbDataReader dr = command.ExecuteReader();
+                    if (dr.HasRows)
+                    {
+                        while (dr.Read())
+                        {
+                            dynamic xpando = new ExpandoObject();
+
+                            xpando.fecha = this.getColumDate(dr, "fecha");
+                            xpando.movto = this.getColum(dr, "movto");
+                            xpando.idcompra = this.getColum(dr, "idcompra");
+                            xpando.traspaso = this.getColum(dr, "traspaso");
+                            xpando.invfisico = this.getColum(dr, "invfisico");
+                            // Several members take names that differ from their source columns,
+                            // such as concepto becoming idconcepto. Code that reads these objects
+                            // depends on the member names used here.
+                            xpando.idconcepto = this.getColum(dr, "concepto");
+                            xpando.idinsumospresentaciones = this.getColum(dr, "insumo");
+                            xpando.costo = this.getColum(dr, "costo");
+                            xpando.cantidad = this.getColum(dr, "cantidad");
+                            xpando.idalmacen = this.getColum(dr, "almacen");
+                            xpando.idpedido = this.getColum(dr, "idpedido");
+                            xpando.enviadoacentral = this.getColum(dr, "enviadoacentral");
+
+                            list.Add(xpando);
+                        }
+
+                    }
+
+                }
+                return list;
+            }
+            catch (OleDbException ex)
+            {
+
+                // A failure partway through the read still returns a partial list, which can be
+                // empty. The caller cannot tell it apart from a complete result.
+                return list;
+            }
+        }
+
+        public List<ExpandoObject> getMovsAlmacenKpi()
+        {
+            List<ExpandoObject> list = new List<ExpandoObject>();
+            try
+            {
+                using (OleDbConnection conn = new OleDbConnection(connectionString))
+                {
+                    // Gives one row per idalmacen. Entradas sums costo where idconcepto starts
+                    // with E, and salidas sums it where idconcepto starts with S. COALESCE turns a
+                    // warehouse with no matching rows into 0.0 instead of NULL.
+                    OleDbCommand command = new OleDbCommand(
+                        "SELECT mvi.idalmacen,(SELECT COALESCE(SUM(mi1.costo),0.0) " +
+                            "from movtosalmacen mi1 " +
+                            "WHERE mvi.idalmacen =mi1.idalmacen" +
+                            " AND mi1.idconcepto LIKE 'E%' " +
+                        ") as entradas,(SELECT COALESCE(SUM(mi2.costo),0.0) " +
+                            "from movtosalmacen mi2 " +
+                            "WHERE mvi.idalmacen =mi2.idalmacen" +
+                            " AND mi2.idconcepto LIKE 'S%') " +
+                        "as salidas " +
+                        "FROM movtosalmacen mvi " +
+                        "group by mvi.idalmacen;", conn);
+
+
+                    conn.Open();
+                    OleDbDataReader dr = command.ExecuteReader();
+                    if (dr.HasRows)
+                    {
+                        while (dr.Read())
+                        {
+                            dynamic pando = new ExpandoObject();
+                            pando.idalmacen = this.getColum(dr, "idalmacen");
+                            pando.entradas = this.getColum(dr, "entradas");
+                            pando.salidas = this.getColum(dr, "salidas");
+                            list.Add(pando);
+                        }
+                    }
+                }
+                return list;
+            }
+            catch (Exception ex)
+            {
+                return list;
+            }
+        }
+    }
+}
