@@ -1,7 +1,6 @@
 namespace FService.Infrastructure.Persistence
 {
     using FSevice.Domain.Interfaces;
-    using Models;
     using System;
     using System.Collections.Generic;
     using System.Data.OleDb;

@@ -3,13 +3,9 @@ namespace FService.Infrastructure.Persistence
     using System;
     using System.Data.OleDb;
     using System.ServiceProcess;
-    using FService;
     using Newtonsoft.Json;
     using System.Collections.Generic;
-    using FService.Application.Common.DTOs;
-    using FService.Domain.Enums;
     using FSevice.Domain.Interfaces;
-    using FService.Application.Common.Mappings;
     using System.Dynamic;
 
     public partial class FXDataRepository : IDataRepository

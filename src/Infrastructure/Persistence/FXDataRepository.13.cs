@@ -1,5 +1,4 @@
 using FSevice.Domain.Interfaces;
-using FSevice.Domain.Models;
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;

@@ -5,10 +5,6 @@ using System.Data.OleDb;
 using System.Dynamic;
 using System.Linq;
 using static System.Net.Mime.MediaTypeNames;
-using XLS;
-using FService.Infrastructure.Persistence.Models;
-using FSevice.Domain.Models;
-using FService.Domain.Models;
 using System.Data.SqlClient;
 
 namespace FService.Infrastructure.Persistence

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Data.OleDb;
-using FService.Models;
 using Newtonsoft.Json;
 
 

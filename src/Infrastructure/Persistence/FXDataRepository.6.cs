@@ -1,6 +1,4 @@
-using FService.Infrastructure.Logger;
 
-using FService.Models.Entities;
 using FSevice.Domain.Interfaces;
 
 using System;

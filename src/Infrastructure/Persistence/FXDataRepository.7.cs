@@ -2,7 +2,6 @@ using System;
 using System.Data.OleDb;
 using FSevice.Domain.Interfaces;
 using System.Collections.Generic;
-using FService.Infrastructure.DataBase;
 using System.Dynamic;
 
 namespace FService.Infrastructure.Persistence

@@ -147,7 +147,160 @@ namespace FService.Infrastructure.Persistence
 
         }
 
- 
+
+        /// <summary>
+        /// Reads every row of subtipogastos; on any error returns the rows read so far.
+        /// </summary>
+        public List<ExpandoObject> getSubTipoGastos()
+        {
+            List<ExpandoObject> subtipos = new List<ExpandoObject>();
+            try
+            {
+                using (var objConnection = new OleDbConnection(connectionString))
+                {
+                    OleDbCommand cmd = new OleDbCommand("select * from subtipogastos;", objConnection);
+                    objConnection.Open();
+                    OleDbDataReader reader = cmd.ExecuteReader();
+                    if (reader.HasRows)
+                    {
+                        while (reader.Read())
+                        {
+                            dynamic subtipo = new ExpandoObject();
+                            subtipo.idsubtipogastos = getColum(reader, "idsubtipogastos");
+                            subtipo.descripcion = getColum(reader, "descripcion");
+                            subtipo.idtipogasto = getColum(reader, "idtipogasto");
+                            subtipo.idtipogastos = getColum(reader, "idtipogastos");
+                            subtipo.idproveedor = getColum(reader, "idproveedor");
+                            subtipos.Add(subtipo);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                return subtipos;
+            }
+            return subtipos;
+        }
+
+        /// <summary>
+        /// Reads every row of configuracion; on any error returns the rows read so far.
+        /// </summary>
+        public List<ExpandoObject> getConfiguracion()
+        {
+            List<ExpandoObject> configuracion = new List<ExpandoObject>();
+            try
+            {
+                using (var objConnection = new OleDbConnection(connectionString))
+                {
+                    OleDbCommand cmd = new OleDbCommand("select * from configuracion;", objConnection);
+                    objConnection.Open();
+                    OleDbDataReader reader = cmd.ExecuteReader();
+                    if (reader.HasRows)
+                    {
+                        while (reader.Read())
+                        {
+                            dynamic config = new ExpandoObject();
+                            config.cortezinicio = getColum(reader, "cortezinicio");
+                            config.cortezfin = getColum(reader, "cortezfin");
+                            config.cortezfindiasiguiente = getColum(reader, "cortezfindiasiguiente");
+                            config.reindexado = getColum(reader, "reindexado");
+                            configuracion.Add(config);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                return configuracion;
+            }
+            return configuracion;
+        }
+
+        /// <summary>
+        /// Reads the movtoscaja rows with fecha strictly between ini and fin; on any error returns
+        /// the rows read so far.
+        /// </summary>
+        public List<ExpandoObject> getMovimientosCaja(DateTime ini, DateTime fin)
+        {
+            List<ExpandoObject> movimientos = new List<ExpandoObject>();
+            try
+            {
+                using (var objConnection = new OleDbConnection(connectionString))
+                {
+                    OleDbCommand cmd = new OleDbCommand("select * from movtoscaja where fecha > ? and fecha < ?", objConnection);
+                    cmd.Parameters.Add(new OleDbParameter("?", ini));
+                    cmd.Parameters.Add(new OleDbParameter("?", fin));
+                    objConnection.Open();
+                    OleDbDataReader reader = cmd.ExecuteReader();
+                    if (reader.HasRows)
+                    {
+                        while (reader.Read())
+                        {
+                            dynamic movimiento = new ExpandoObject();
+                            movimiento.folio = getColum(reader, "folio");
+                            movimiento.foliomovto = getColum(reader, "foliomovto");
+                            movimiento.tipo = getColum(reader, "tipo");
+                            movimiento.idturno = getColum(reader, "idturno");
+                            movimiento.concepto = getColum(reader, "concepto");
+                            movimiento.referencia = getColum(reader, "referencia");
+                            movimiento.importe = getColum(reader, "importe");
+                            movimiento.fecha = getColum(reader, "fecha");
+                            movimiento.cancelado = getColum(reader, "cancelado");
+                            movimiento.usuariocancelo = getColum(reader, "usuariocancelo");
+                            movimiento.pagodepropina = getColum(reader, "pagodepropina");
+                            movimiento.idempresa = getColum(reader, "idempresa");
+                            movimiento.usuarioautoriza = getColum(reader, "usuarioautoriza");
+                            movimiento.pagodecomision = getColum(reader, "pagodecomision");
+                            movimiento.comisionista = getColum(reader, "comisionista");
+                            movimiento.IdCashMovementType = getColum(reader, "IdCashMovementType");
+                            movimiento.IsMoneySafeGuard = getColum(reader, "IsMoneySafeGuard");
+                            movimientos.Add(movimiento);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                return movimientos;
+            }
+            return movimientos;
+        }
+
+        /// <summary>
+        /// Reads every row of CashMovementsType; on any error returns the rows read so far.
+        /// </summary>
+        public List<ExpandoObject> getCashMovsType()
+        {
+            List<ExpandoObject> tipos = new List<ExpandoObject>();
+            try
+            {
+                using (var objConnection = new OleDbConnection(connectionString))
+                {
+                    OleDbCommand cmd = new OleDbCommand("select * from CashMovementsType", objConnection);
+                    objConnection.Open();
+                    OleDbDataReader reader = cmd.ExecuteReader();
+                    if (reader.HasRows)
+                    {
+                        while (reader.Read())
+                        {
+                            dynamic tipo = new ExpandoObject();
+                            tipo.IsEnabled = getColum(reader, "IsEnabled");
+                            tipo.IdAccount = getColum(reader, "IdAccount");
+                            tipo.Name = getColum(reader, "Name");
+                            tipo.Code = getColum(reader, "Code");
+                            tipo.Id = getColum(reader, "Id");
+                            tipos.Add(tipo);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                return tipos;
+            }
+            return tipos;
+        }
 
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using FService.Domain.Dtos;
 using FService.Domain.Utils;
-using FService.Infrastructure.Filesystem.Dtos;
 using FSevice.Domain.Interfaces;
 using Newtonsoft.Json;
 using System.Dynamic;

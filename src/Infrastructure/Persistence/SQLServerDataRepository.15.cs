@@ -6,8 +6,6 @@ using System;
 using System.Dynamic;
 using System.Linq;
 using FService.Domain.Utils;
-using FService.Domain.RequestObjects;
-using FService.Domain.Aggregates;
 
 namespace FService.Infrastructure.Persistence
 {

@@ -1,5 +1,4 @@
 using FService.Domain.Utils;
-using FService.Settings;
 using FSevice.Domain.Interfaces;
 using System;
 using System.Collections.Generic;

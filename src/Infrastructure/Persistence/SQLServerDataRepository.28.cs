@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 using FService.Domain.Entities;
-using FService.Domain.Services;
 using FService.Domain.Utils;
 using FSevice.Domain.Interfaces;
 using System.Dynamic;

@@ -22,7 +22,6 @@ using System.Dynamic;
 using Newtonsoft.Json;
 
 
-using FSevice.Domain.Commons;
 
 namespace FService.Infrastructure.Persistence
 {

@@ -5,11 +5,8 @@ using System.Dynamic;
 using System.Linq;
 using FSevice.Domain.Interfaces;
 using FSevice.Domain.Entities;
-using FSevice.Domain.Parametros;
 using System.Xml.Serialization;
 using System.Xml.XPath;
-using FSevice.Domain.Common;
-using FSevice.Domain.Models;
 using Newtonsoft.Json;
 
 namespace FService.Infrastructure.Persistence
