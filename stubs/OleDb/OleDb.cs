@@ -14,14 +14,10 @@ namespace System.Data.OleDb
     {
         internal readonly SqliteConnection Inner;
 
-        public OleDbConnection() : this("")
-        {
-        }
-
         public OleDbConnection(string connectionString)
         {
             DbConnectionStringBuilder oleDb = new DbConnectionStringBuilder { ConnectionString = connectionString };
-            Inner = new SqliteConnection(oleDb.TryGetValue("Data Source", out object path) ? "Data Source=" + path + ";Mode=ReadOnly" : "");
+            Inner = new SqliteConnection("Data Source=" + oleDb["Data Source"] + ";Mode=ReadOnly");
         }
 
         public void Open() => OleDbException.Wrap(() => { Inner.Open(); return 0; });

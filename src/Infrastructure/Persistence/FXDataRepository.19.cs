@@ -19,7 +19,7 @@ namespace FService.Infrastructure.Persistence
 
             try
             {
-                using (OleDbConnection conexion = new OleDbConnection())
+                using (OleDbConnection conexion = new OleDbConnection(connectionString))
                 {
                     conexion.Open();
 

@@ -13,8 +13,7 @@ namespace FService.Infrastructure.Persistence
     {
 
         /// <summary>
-        /// Reads every row of tempcheqdet; ini and fin are not used, so the result is never limited
-        /// to a time range.
+        /// Reads the tempcheqdet rows whose hora lies strictly between ini and fin.
         /// </summary>
         public List<ExpandoObject> getChequesDetTemp(DateTime ini, DateTime fin)
         {
@@ -23,7 +22,9 @@ namespace FService.Infrastructure.Persistence
             {
                 try
                 {
-                    OleDbCommand command = new OleDbCommand("select * from tempcheqdet", conn);
+                    OleDbCommand command = new OleDbCommand("select * from tempcheqdet where hora > ? and hora < ?", conn);
+                    command.Parameters.Add(new OleDbParameter("?", ini));
+                    command.Parameters.Add(new OleDbParameter("?", fin));
                     conn.Open();
                     OleDbDataReader reader = command.ExecuteReader();
                     if (reader.HasRows)

@@ -57,9 +57,7 @@ namespace FService.Infrastructure.Persistence
                             movimiento.idempresa = getColum(reader, "idempresa");
                             movimiento.usuarioautoriza = getColum(reader, "usuarioautoriza");
                             movimiento.pagodecomision = getColum(reader, "pagodecomision");
-                            // The column name here carries a trailing space, unlike the property
-                            // name it fills.
-                            movimiento.comisionista = getColum(reader, "comisionista ");
+                            movimiento.comisionista = getColum(reader, "comisionista");
                             movimiento.IdCashMovementType = getColum(reader, "IdCashMovementType");
                             movimiento.IsMoneySafeGuard = getColum(reader, "IsMoneySafeGuard");
                             movimientos.Add(movimiento);

@@ -122,11 +122,9 @@ namespace FSevice.Application.Services
                         var data = repository.getGastos(from, to);
                         await sendService.SendAsyncPostRequest("set_gastos", data, "gastos", sucursalResult, propResult);
                     }
-                    // This block reads getTipoGastos, the same query used for tipogastos further
-                    // down, not getGruposi.
                     if (opt.gruposi > 0)
                     {
-                        var data = repository.getTipoGastos();
+                        var data = repository.getGruposi();
                         await sendService.SendAsyncPostRequest("set_gruposi", data, "gruposi", sucursalResult, propResult);
                     }
                     if (opt.gruposi_clasificacion > 0)
@@ -252,11 +250,9 @@ namespace FSevice.Application.Services
                         var data = repository.getMovimientosCaja(from, to);
                         await sendService.SendAsyncPostRequest("set_movscaja", data, "movscaja", sucursalResult, propResult);
                     }
-                    // This block reads getMovsInvetarioKpi, the same query as the inventory KPI
-                    // upload, not getCashMovsType.
                     if (opt.movsCashType > 0)
                     {
-                        var data = repository.getMovsInvetarioKpi();
+                        var data = repository.getCashMovsType();
                         await sendService.SendAsyncPostRequest("set_cashMovsType", data, "cashMovsType", sucursalResult, propResult);
                     }
                 }

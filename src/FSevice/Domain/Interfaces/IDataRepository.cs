@@ -37,10 +37,6 @@ namespace FSevice.Domain.Interfaces
         List<ExpandoObject> getFormasPago();
         List<ExpandoObject> getGastos(DateTime ini, DateTime fin);
         List<ExpandoObject> getGastosMovs(int id);
-        /// <summary>
-        /// getGruposi and getCashMovsType are declared but MigrateData uses other queries for the
-        /// matching flags.
-        /// </summary>
         List<ExpandoObject> getGruposi();
         List<ExpandoObject> getGruposiClasificacion();
         List<ExpandoObject> getGrupos();
