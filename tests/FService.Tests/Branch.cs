@@ -71,7 +71,14 @@ namespace FService.Tests
                 dates = new { from = new DateTimeOffset(From).ToUnixTimeSeconds(), to = new DateTimeOffset(To).ToUnixTimeSeconds() }
             }));
             int before = api.Posts.Count;
-            new GetRequestService().MigrateData().Wait();
+            try
+            {
+                new GetRequestService().MigrateData().Wait();
+            }
+            catch (AggregateException)
+            {
+                // A tick drops a failed migration; what was posted before the failure stays.
+            }
             return api.Posts.Skip(before).ToDictionary(post => post.Key, post => JObject.Parse(post.Value));
         }
 

@@ -56,16 +56,18 @@ namespace FService.Tests
             Assert.Equal(Newtonsoft.Json.Linq.JTokenType.Null, almacen["tipo"].Type);
         }
 
-        [Fact]
-        public void FailedSqlServerQueryIsLoggedAndTheRowsReadSoFarArePosted()
+        [Theory]
+        [InlineData("SQL Server")]
+        [InlineData("Visual FoxPro")]
+        public void FailedQueryPostsNoPartOfItsDataset(string connectionType)
         {
-            // A purchase without idcompra, inside the range: its lines cannot be looked up.
-            ExecutePos("INSERT INTO compras (folio, fechaaplicacion) VALUES (3, '2026-12-04 09:00:00')");
+            // A purchase without idcompra or folio, inside the range: its lines cannot be looked up.
+            string insert = "INSERT INTO compras (fechaaplicacion) VALUES ('2026-12-04 09:00:00')";
+            if (connectionType == "SQL Server") ExecutePos(insert); else Execute(branch.FoxProDatabase, insert);
             try
             {
-                var compras = branch.Migrate("SQL Server", new[] { "compras" })["set_compras"];
-                Assert.Equal(new[] { "1" }, Values(compras, "compras", "folio"));
-                Assert.Contains("Exception en el repositorio : getCompras()", branch.Log);
+                Assert.Empty(branch.Migrate(connectionType, new[] { "compras" }));
+                Assert.True(connectionType != "SQL Server" || branch.Log.Contains("Exception en el repositorio : getCompras()"));
             }
             finally
             {

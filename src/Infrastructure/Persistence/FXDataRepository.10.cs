@@ -69,8 +69,7 @@ namespace FService.Infrastructure.Persistence
 
                             var movs = new List<ExpandoObject>();
                             // Line items are looked up by the purchase's folio, not by idcompra.
-                            // If folio cannot be parsed as an Int32, the exception ends the loop
-                            // and only the purchases read so far are returned.
+                            // If folio cannot be parsed as an Int32, the exception ends the read.
                             movs = getComprasMovs(Int32.Parse(Registro["folio"].ToString()));
                             compra.comprasmovs = movs;
 
@@ -81,9 +80,9 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception)
                 {
-                    // Any failure, whether opening, querying or reading, returns the partial list
-                    // built so far, never null. Callers cannot tell an empty range from an error.
-                    return result;
+                    // Any failure, whether opening, querying or reading, is rethrown, so callers
+                    // never get a partial list as if it were complete.
+                    throw;
                 }
             }
 

@@ -56,10 +56,9 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception)
                 {
-                    // Any failure, including during Open or midway through reading, returns
-                    // whatever rows were already added, possibly none, so callers cannot tell an
-                    // error from an empty or partial result.
-                    return lista;
+                    // Any failure, including during Open or midway through reading, is rethrown, so
+                    // callers never take a partial result for a complete one.
+                    throw;
                 }
             }
         }
@@ -96,9 +95,9 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception)
             {
-                // The same rule applies here: an exception yields the rows collected so far rather
-                // than propagating.
-                return lista;
+                // The same rule applies here: an exception propagates rather than yielding the rows
+                // collected so far.
+                throw;
             }
         }
     }

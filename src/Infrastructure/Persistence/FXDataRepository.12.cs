@@ -13,8 +13,7 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns one ExpandoObject per row of formasdepago, with column values stored under fixed
-        /// member names. An empty list means no rows or a failed read; callers cannot tell the two
-        /// apart.
+        /// member names. An empty list means no rows; a failed read throws.
         /// </summary>
         public List<ExpandoObject> getFormasPago()
         { 
@@ -23,8 +22,8 @@ namespace FService.Infrastructure.Persistence
             try
             {
 
-                // The using block closes the connection on both return paths; the reader and
-                // command are not disposed separately.
+                // The using block closes the connection whether the read returns or throws; the
+                // reader and command are not disposed separately.
                 using (OleDbConnection conn = new OleDbConnection(connectionString))
                 {
                     string qry = "select * from formasdepago;";
@@ -85,10 +84,9 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception)
             {
-                // Any exception, including a failed open or a missing column raised through
-                // getColum, ends the read. Rows already added are still returned, so the caller
-                // can receive a partial list with no error.
-                return result;
+                // Any exception, including a failed open, ends the read and is rethrown, so the
+                // caller never receives a partial list.
+                throw;
             }
         }
     }

@@ -10,8 +10,7 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns the records with fecha strictly between ini and fin; rows dated exactly ini or
-        /// exactly fin are excluded. Any exception yields the rows read so far rather than
-        /// propagating, so an empty or partial list can mean failure.
+        /// exactly fin are excluded. Any exception propagates, so a returned list is complete.
         /// </summary>
         public List<ExpandoObject> getGastos(DateTime ini, DateTime fin)
         {
@@ -72,7 +71,7 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception)
             {
-                return list;
+                throw;
             }
         }
     }

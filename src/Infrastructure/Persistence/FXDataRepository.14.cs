@@ -14,13 +14,12 @@ namespace FService.Infrastructure.Persistence
     {
 
         /// <summary>
-        /// Returns one record per expense line of the folio, or an empty list when there are none
-        /// or the query fails early.
+        /// Returns one record per expense line of the folio, or an empty list when there are none.
         /// </summary>
         public List<ExpandoObject> getGastosMovs(int id)
         {
             List<ExpandoObject> consulta = new List<ExpandoObject>();
-            // The using block closes the connection on both return paths.
+            // The using block closes the connection whether the read returns or throws.
             using (OleDbConnection conn = new OleDbConnection(this.connectionString))
             {
                 try
@@ -56,12 +55,11 @@ namespace FService.Infrastructure.Persistence
                     }
                     return consulta;
                 }
-                // On any error, return what was read so far.
+                // On any error, rethrow rather than return what was read so far.
                 catch (Exception)
                 {
-                    // Rows added before the failure stay in the list, so callers cannot tell a
-                    // partial result from a complete one.
-                    return consulta;
+                    // Callers never take a partial result for a complete one.
+                    throw;
                 }
             }
         }

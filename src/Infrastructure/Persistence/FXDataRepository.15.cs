@@ -10,8 +10,7 @@ namespace FService.Infrastructure.Persistence
     {
         public List<ExpandoObject> getGrupos()
         {
-            // Created before the try so the success path and the failure path return the same
-            // list.
+            // Created before the try and returned once every row is read.
             List<ExpandoObject> vivo = new List<ExpandoObject>();
 
             try
@@ -60,9 +59,9 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception)
             {
-                // Any failure, whether opening, querying or reading a column, lands here and
-                // returns the rows added so far, so callers may get a partial or empty list.
-                return vivo;
+                // Any failure, whether opening, querying or reading a column, lands here and is
+                // rethrown, so callers never get a partial or empty list in its place.
+                throw;
             }
         }
     }

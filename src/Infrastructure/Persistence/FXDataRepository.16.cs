@@ -10,14 +10,13 @@ namespace FService.Infrastructure.Persistence
     public partial class FXDataRepository : IDataRepository
     {
         /// <summary>
-        /// Reads every row of gruposi into one ExpandoObject per row. It never throws and returns
-        /// an empty list when the table has no rows or the connection fails.
+        /// Reads every row of gruposi into one ExpandoObject per row. It returns an empty list when
+        /// the table has no rows and throws when the connection fails.
         /// </summary>
         public List<ExpandoObject> getGruposi()
         {
-            // The list is created outside the try so the catch can return whatever rows were added
-            // before a failure. Callers therefore cannot tell a complete list from a partial or
-            // empty one.
+            // The list is created outside the try; the catch rethrows, so callers never receive a
+            // partial or empty list in place of a failed read.
             List<ExpandoObject> response = new List<ExpandoObject>();
             try
             {
@@ -54,13 +53,12 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                return response;
+                throw;
             }
         }
 
         /// <summary>
-        /// Same pattern as getGruposi: one record per row, with the rows read so far returned on
-        /// any exception.
+        /// Same pattern as getGruposi: one record per row, with any exception rethrown.
         /// </summary>
         public List<ExpandoObject> getGruposiClasificacion()
         {
@@ -91,7 +89,7 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                return response;
+                throw;
             }
         }
 
@@ -129,7 +127,7 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                return response;
+                throw;
             }
         }
     }

@@ -13,8 +13,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Reads every row of insumospresentacionesdetalle, one record per row and company pairing.
-        /// Always returns a list and never null. It is empty when the table has no rows or the read
-        /// fails before the first row.
+        /// Always returns a list and never null; it is empty when the table has no rows, and a
+        /// failed read throws.
         /// </summary>
         public List<ExpandoObject> getInsumoPresentacionesDet()
         {
@@ -62,10 +62,9 @@ namespace FService.Infrastructure.Persistence
             catch (Exception ex)
             {
                 // Any exception, whether from opening the connection, running the query or reading
-                // a row, ends up here. The rows already added are still returned, so a failure
-                // partway through gives a shorter list rather than an empty one, and the caller
-                // cannot tell the two apart.
-                return list;
+                // a row, ends up here and is rethrown, so the caller never gets a shorter list in
+                // place of an error.
+                throw;
             }
         }
                                   
@@ -102,9 +101,9 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                // As above, a failure partway through keeps the rows read so far and swallows the
-                // error.
-                return list;
+                // As above, a failure partway through is rethrown rather than keeping the rows read
+                // so far.
+                throw;
             }
         }
 

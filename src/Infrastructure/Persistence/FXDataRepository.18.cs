@@ -11,8 +11,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns one ExpandoObject per row of the insumos table, in reader order. Any exception
-        /// after the connection is created yields the rows read so far, so callers cannot tell a
-        /// failed read from a short table.
+        /// after the connection is created is rethrown, so a failed read is never taken for a
+        /// short table.
         /// </summary>
         public List<ExpandoObject>getInsumos()
         {
@@ -52,8 +52,8 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception )
                 {
-                    // Partial rows already added stay in the list.
-                    return result;
+                    // The rows already added are not returned.
+                    throw;
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace FService.Infrastructure.Persistence
     public partial class FXDataRepository : IDataRepository
     {
         /// <summary>
-        /// Never throws; every outcome is a list, possibly empty.
+        /// Every outcome is a list, possibly empty, or an exception when the read fails.
         /// </summary>
         public List<ExpandoObject> getInsumosDetalle()
         {
@@ -27,7 +27,7 @@ namespace FService.Infrastructure.Persistence
 
                     OleDbDataReader reader = cmd.ExecuteReader();
 
-                    // An empty table leaves l_result empty, which is the same result as a failure.
+                    // An empty table leaves l_result empty.
                     if (reader.HasRows)
                     {
                         while (reader.Read())
@@ -62,10 +62,9 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception)
             {
-                // Any failure, including one partway through reading, lands here and returns
-                // whatever rows were already added, so callers cannot tell an unreachable database
-                // from a partial or empty result.
-                return l_result;
+                // Any failure, including one partway through reading, lands here and is rethrown,
+                // so callers can tell an unreachable database from a partial or empty result.
+                throw;
             }
         }
     }

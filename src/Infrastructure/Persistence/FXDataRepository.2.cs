@@ -11,8 +11,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns audit-log rows whose fecha lies strictly between ini and fin; rows stamped
-        /// exactly at either bound are left out. Any failure yields the rows read so far, possibly
-        /// an empty list, so callers cannot tell an error from an empty span.
+        /// exactly at either bound are left out. Any failure is rethrown, so callers can tell an
+        /// error from an empty span.
         /// </summary>
         public List<ExpandoObject> getBitacoraSistema(DateTime ini,DateTime fin)
         {
@@ -55,16 +55,16 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception)
             {
-                // Swallows the exception and returns whatever rows were added before it, so a
-                // mid-read failure gives a partial list.
-                return lista;
+                // Rethrows the exception rather than returning the rows added before it, so a mid-
+                // read failure gives no partial list.
+                throw;
             }
         }
 
         /// <summary>
         /// Returns cancelled-item rows with fecha strictly between ini and fin. Unlike
-        /// getBitacoraSistema, the try sits inside the using, so the connection is disposed after
-        /// either return path.
+        /// getBitacoraSistema, the try sits inside the using, so the connection is disposed whether
+        /// the read returns or throws.
         /// </summary>
         public List<ExpandoObject> getCancela(DateTime ini, DateTime fin)
         {
@@ -102,8 +102,8 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch(Exception)
                 {
-                    // Rows read before a failure are kept and returned as a partial list.
-                    return lista;
+                    // Rows read before a failure are not returned; the failure is rethrown.
+                    throw;
                 }
             }
         }

@@ -12,7 +12,7 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns one dynamic record per row of meseros, with members named after the column
-        /// names; an empty list means no rows or an early failure.
+        /// names; an empty list means no rows, and a failure throws.
         /// </summary>
         public List<ExpandoObject> getMeseros()
         {
@@ -60,9 +60,9 @@ namespace FService.Infrastructure.Persistence
             {
 
                 // Any exception, including a failed open or a read error partway through, lands
-                // here and returns the rows already added, so callers cannot tell a full result
-                // from a partial or empty one.
-                return expandoObjects;
+                // here and is rethrown, so callers can tell a full result from a partial or empty
+                // one.
+                throw;
             }   
         }
     }

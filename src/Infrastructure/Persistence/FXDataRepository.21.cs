@@ -10,7 +10,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns the stock movements dated strictly between ini and fin, one ExpandoObject per
-        /// row. If an OleDbException occurs, the rows read so far are returned instead of an error.
+        /// row. If an OleDbException occurs, it is rethrown instead of returning the rows read so
+        /// far.
         /// </summary>
         public List<ExpandoObject> getMovsAlmacen(DateTime ini, DateTime fin)
         {
@@ -60,9 +61,9 @@ namespace FService.Infrastructure.Persistence
             catch (OleDbException ex)
             {
 
-                // A failure partway through the read still returns a partial list, which can be
-                // empty. The caller cannot tell it apart from a complete result.
-                return list;
+                // A failure partway through the read is rethrown, so the caller never takes a
+                // partial list for a complete result.
+                throw;
             }
         }
 
@@ -108,7 +109,7 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                return list;
+                throw;
             }
         }
     }

@@ -11,8 +11,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Lists movements strictly between ini and fin; rows dated exactly on either bound are
-        /// excluded. On an OLE DB error it returns whatever rows were read before the failure, so
-        /// callers cannot tell a partial result from a complete one.
+        /// excluded. An OLE DB error is rethrown, so callers never take a partial result for a
+        /// complete one.
         /// </summary>
         public List<ExpandoObject> getMovsInventario(DateTime ini, DateTime fin)
         {
@@ -59,7 +59,7 @@ namespace FService.Infrastructure.Persistence
             }
             catch (OleDbException)
             {
-                return lst;
+                throw;
             }
         }
 
@@ -98,7 +98,7 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception)
             {
-                return lst;
+                throw;
             }
 
         }

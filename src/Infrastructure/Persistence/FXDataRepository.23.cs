@@ -16,9 +16,8 @@ namespace FService.Infrastructure.Persistence
         /// <returns>Lista de productos dinámicos</returns>
         public List<ExpandoObject> getProductos()
         {
-            // Created before the try so the catch can return the rows read before a failure;
-            // callers get a partial or empty list, never null, and cannot tell an error from an
-            // empty table.
+            // Created before the try. A failure is rethrown, so callers never get a partial list in
+            // place of an error; an empty table gives an empty list, never null.
             List<ExpandoObject> productos = new List<ExpandoObject>();
             try
             { 
@@ -53,9 +52,8 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception)
             {
-                // Any exception, including a failed Open, ends the read here with the rows
-                // gathered so far.
-                return productos;
+                // Any exception, including a failed Open, ends the read here and is rethrown.
+                throw;
             }
         }
     }

@@ -10,14 +10,12 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns one ExpandoObject per row of the productos table, each holding the columns read
-        /// below under the same names. Any exception is swallowed and the rows read before it are
-        /// returned, so a caller cannot tell a complete list from a truncated one, and an empty
-        /// list may mean no rows or a failed connection.
+        /// below under the same names. Any exception is rethrown, so a caller never takes a
+        /// truncated list for a complete one, and an empty list means no rows.
         /// </summary>
         public List<ExpandoObject> getProductosDetalle()
         {
-            // Created before the try so the catch can return the rows already added instead of
-            // losing them.
+            // Created before the try and returned only once every row is read.
             List<ExpandoObject> Productos = new List<ExpandoObject>();
 
             try
@@ -33,8 +31,7 @@ namespace FService.Infrastructure.Persistence
                     OleDbCommand comando = new OleDbCommand("select * from productos;", con);
                     con.Open();
                     OleDbDataReader reader = comando.ExecuteReader();
-                    // With no rows the loop is skipped and an empty list is returned, the same
-                    // result as a failure before the first row.
+                    // With no rows the loop is skipped and an empty list is returned.
                     if (reader.HasRows)
                     {
                         while (reader.Read())
@@ -135,9 +132,8 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception)
             {
-                // Same list as the success path, possibly partial; the exception itself is
-                // discarded.
-                return Productos;
+                // The exception is rethrown; the partial list is discarded.
+                throw;
             }
         }
     }

@@ -51,9 +51,8 @@ namespace FService.Infrastructure.Persistence
             catch (Exception ex)
             {
                 // Any failure, whether opening, running the query or reading a row, lands here and
-                // returns the rows already added, so callers cannot tell a partial list from a
-                // complete one.
-                return model;
+                // is rethrown, so callers never take a partial list for a complete one.
+                throw;
             }
         }
 
@@ -92,9 +91,8 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                // Rows read before the error are returned as a partial list, and the caller gets
-                // no error signal.
-                return model;
+                // The error is rethrown rather than returning the rows read before it.
+                throw;
             }
         }
 
@@ -128,9 +126,8 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                // A failure here returns the rows read so far, or an empty list if the connection
-                // or query failed.
-                return model;
+                // A failure here is rethrown rather than returning the rows read so far.
+                throw;
             }
         }
     }

@@ -59,10 +59,10 @@ namespace FService.Infrastructure.Persistence
                 return turnos;
             }catch(Exception ex)
             {
-                // Any failure, including open, query or a read part-way, returns the records added
-                // so far instead of throwing, so callers cannot tell a partial list from a
+                // Any failure, including open, query or a read part-way, is rethrown instead of
+                // returning the records added so far, so callers never take a partial list for a
                 // complete one.
-                return turnos;
+                throw;
             }
         }
 

@@ -11,8 +11,8 @@ namespace FService.Infrastructure.Persistence
     public partial class FXDataRepository : IDataRepository
     {
         /// <summary>
-        /// Returns one ExpandoObject per row read; on any exception the rows gathered so far are
-        /// returned instead of an error, so an empty or partial list can mean failure.
+        /// Returns one ExpandoObject per row read; any exception is rethrown rather than returning
+        /// the rows gathered so far, so an empty list means no rows.
         /// </summary>
         public List<ExpandoObject> getCancelaTmp(DateTime ini, DateTime fin)
         {
@@ -62,8 +62,9 @@ namespace FService.Infrastructure.Persistence
                 catch (Exception)
                 {
                    
-                    // Reached after partial reads too; result keeps rows added before the failure.
-                    return result;
+                    // Reached after partial reads too; the failure is rethrown and the rows added
+                    // are dropped.
+                    throw;
                 }
             }
         }

@@ -14,9 +14,8 @@ namespace FService.Infrastructure.Persistence
 
         /// <summary>
         /// Returns every check whose fecha lies strictly between ini and fin, one ExpandoObject per
-        /// row, each carrying its payments under chequespagos. Any exception ends the read and
-        /// returns the rows collected so far, so a failure part way yields a partial list, not an
-        /// error.
+        /// row, each carrying its payments under chequespagos. Any exception ends the read and is
+        /// rethrown, so a failure part way yields an error, not a partial list.
         /// </summary>
         public List<ExpandoObject> getCheques( DateTime ini, DateTime fin)
         {
@@ -102,8 +101,7 @@ namespace FService.Infrastructure.Persistence
 
                             // Payments are looked up by folio while this reader is still open, one
                             // extra query per check. folio must parse as an int; a null or
-                            // non-numeric folio throws here, and the catch returns only the checks
-                            // read before this one.
+                            // non-numeric folio throws here, and the catch rethrows it.
                             var chequespagos =  getChequesPagos(int.Parse(reader["folio"].ToString()));
                             expando.chequespagos = chequespagos;
                             items.Add(expando);
@@ -115,7 +113,7 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception)
                 {
-                    return items;
+                    throw;
                 }
             }
         }

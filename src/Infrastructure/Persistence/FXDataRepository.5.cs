@@ -17,8 +17,7 @@ namespace FService.Infrastructure.Persistence
 
         /// <summary>
         /// Returns line items whose hora falls strictly between ini and fin; rows exactly at either
-        /// bound are excluded. On any failure it returns whatever rows were read so far, possibly
-        /// none, and never throws.
+        /// bound are excluded. Any failure is rethrown rather than returning the rows read so far.
         /// </summary>
         public List<ExpandoObject> getChequesDet(DateTime ini, DateTime fin)
         {
@@ -82,9 +81,9 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception)
                 {
-                    // The exception is discarded, so an error is indistinguishable from a partial
-                    // or empty result.
-                    return items;
+                    // The exception is rethrown, so an error is never taken for a partial or empty
+                    // result.
+                    throw;
                 }
             }
 

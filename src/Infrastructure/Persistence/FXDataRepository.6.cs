@@ -65,10 +65,9 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception)
                 {
-                    // Any failure while opening or reading is swallowed, and the rows added before
-                    // it are returned, so an empty or short list can mean either no open items or
-                    // an error.
-                    return cheques;
+                    // Any failure while opening or reading is rethrown, so an empty list means no
+                    // open items, never an error.
+                    throw;
                 }
             }
 

@@ -47,9 +47,9 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception)
                 {
-                    // Any failure while opening, querying or reading ends here, so the caller gets
-                    // whatever rows were added before the error, which may be none.
-                    return listado;
+                    // Any failure while opening, querying or reading ends here and is rethrown, so
+                    // the caller never takes an error for a check with no payments.
+                    throw;
                 }
             }
         }

@@ -120,10 +120,9 @@ namespace FService.Infrastructure.Persistence
                 catch (Exception ex)
                 {
 
-                    // Any failure, including one from a payment lookup, ends the read and returns
-                    // only the checks completed before it, so callers cannot tell a partial list
-                    // from a full one.
-                    return output;
+                    // Any failure, including one from a payment lookup, ends the read and is
+                    // rethrown, so callers never take a partial list for a full one.
+                    throw;
                 }
                     
             }

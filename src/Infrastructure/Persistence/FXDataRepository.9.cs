@@ -11,8 +11,8 @@ namespace FService.Infrastructure.Persistence
         // Método para obtener la lista de registros de tempchequespagos
         public List<ExpandoObject> getChequesTmpPagos(int id)
         {
-            // Created before the try so the catch can return the partial list; a ticket without
-            // rows yields an empty list, never null.
+            // Created before the try; a ticket without rows yields an empty list, never null, and a
+            // failure is rethrown.
             List<ExpandoObject> query = new List<ExpandoObject>();
             using (OleDbConnection conn = new OleDbConnection(this.connectionString))
             {
@@ -48,9 +48,8 @@ namespace FService.Infrastructure.Persistence
                 catch (Exception)
                 {
                     // Any failure, whether opening, querying or reading a column, ends the loop
-                    // early, and the caller gets the rows already added with no sign that the list
-                    // is incomplete.
-                    return query;
+                    // early and is rethrown, so the caller never gets an incomplete list.
+                    throw;
                 }
             }
         }

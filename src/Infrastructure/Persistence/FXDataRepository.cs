@@ -25,8 +25,8 @@ namespace FService.Infrastructure.Persistence
         }
 
         /// <summary>
-        /// Returns one record per row of almacen; on any exception it returns the rows already
-        /// collected, so a failure mid-read yields a partial list, not an error.
+        /// Returns one record per row of almacen; any exception is rethrown, so a failure mid-read
+        /// yields an error, not a partial list.
         /// </summary>
         public List<ExpandoObject> getAlmacenes()
         {
@@ -61,8 +61,8 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
 
-                // Swallows the exception; callers cannot tell a failed read from an empty table.
-                return colAlmacenes;
+                // Rethrows the exception, so callers can tell a failed read from an empty table.
+                throw;
             }
         }
 
@@ -100,15 +100,15 @@ namespace FService.Infrastructure.Persistence
             catch (Exception ex)
             {
 
-                return colareas;
+                throw;
             }
 
             return colareas;
         }
 
         /// <summary>
-        /// Reads areasrestaurant the same way; any error returns whatever rows were added before
-        /// it.
+        /// Reads areasrestaurant the same way; any error is rethrown rather than returning the rows
+        /// added before it.
         /// </summary>
         public List<ExpandoObject> getAreasRestaurant()
         {            
@@ -140,7 +140,7 @@ namespace FService.Infrastructure.Persistence
             catch (Exception ex)
             {
 
-                return colareas;
+                throw;
             }
 
                 return colareas;
@@ -149,7 +149,7 @@ namespace FService.Infrastructure.Persistence
 
 
         /// <summary>
-        /// Reads every row of subtipogastos; on any error returns the rows read so far.
+        /// Reads every row of subtipogastos; any error is rethrown.
         /// </summary>
         public List<ExpandoObject> getSubTipoGastos()
         {
@@ -178,13 +178,13 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                return subtipos;
+                throw;
             }
             return subtipos;
         }
 
         /// <summary>
-        /// Reads every row of configuracion; on any error returns the rows read so far.
+        /// Reads every row of configuracion; any error is rethrown.
         /// </summary>
         public List<ExpandoObject> getConfiguracion()
         {
@@ -212,14 +212,14 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                return configuracion;
+                throw;
             }
             return configuracion;
         }
 
         /// <summary>
-        /// Reads the movtoscaja rows with fecha strictly between ini and fin; on any error returns
-        /// the rows read so far.
+        /// Reads the movtoscaja rows with fecha strictly between ini and fin; any error is
+        /// rethrown.
         /// </summary>
         public List<ExpandoObject> getMovimientosCaja(DateTime ini, DateTime fin)
         {
@@ -262,13 +262,13 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                return movimientos;
+                throw;
             }
             return movimientos;
         }
 
         /// <summary>
-        /// Reads every row of CashMovementsType; on any error returns the rows read so far.
+        /// Reads every row of CashMovementsType; any error is rethrown.
         /// </summary>
         public List<ExpandoObject> getCashMovsType()
         {
@@ -297,7 +297,7 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                return tipos;
+                throw;
             }
             return tipos;
         }

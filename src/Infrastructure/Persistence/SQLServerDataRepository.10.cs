@@ -87,10 +87,10 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception e)
                 {
-                    // On any failure only the message is logged, and the purchases read so far are
-                    // returned. A caller can't tell a partial list from a complete one.
+                    // On any failure the message is logged and the exception rethrown, so a caller
+                    // never takes a partial list for a complete one.
                     logs.Error("Exception en el repositorio : getCompras() - " + e.Message);
-                    return returnList;
+                    throw;
                 }
             }
         }

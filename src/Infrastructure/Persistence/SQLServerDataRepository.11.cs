@@ -49,8 +49,8 @@ namespace FService.Infrastructure.Persistence
                             expado.importeconimpuestos = getColum(myReader, "importeconimpuestos");
                             expado.idalmacen = getColum(myReader, "idalmacen");
                             expado.idordencompra = getColum(myReader, "idordencompra");
-                            // Rows are added as they are read, so a failure midway leaves the rows
-                            // read so far in the list.
+                            // Rows are added as they are read; after a failure midway the list is
+                            // not returned.
                             list.Add(expado);
                         }
                     }
@@ -59,10 +59,10 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception e)
                 {
-                    // Only the exception message is logged. The caller gets the empty or partial
-                    // list and cannot tell a failure from a purchase with no lines.
+                    // The exception message is logged and the exception rethrown, so the caller can
+                    // tell a failure from a purchase with no lines.
                     logs.Error("Exception en el repositorio : getComprasMovs() - " + e.Message);
-                    return list;
+                    throw;
                 }
             }
         }
@@ -101,9 +101,9 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception e)
             {
-                // As in getComprasMovs, any rows read before the failure are still returned.
+                // As in getComprasMovs, a failure is logged and rethrown.
                 logs.Error("Exception en el repositorio : getCostos() - " + e.Message);
-                return list;
+                throw;
             }
         }
     }

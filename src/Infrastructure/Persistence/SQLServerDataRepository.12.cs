@@ -14,8 +14,8 @@ namespace FService.Infrastructure.Persistence
         /// </summary>
         public List<ExpandoObject> getFormasPago()
         {
-            // The list is created outside the try block so the catch can return it. This method
-            // therefore never returns null.
+            // The list is created outside the try block; the catch rethrows, so this method never
+            // returns null or a partial list.
             List<ExpandoObject> fp = new List<ExpandoObject>();
             try
             {
@@ -80,10 +80,9 @@ namespace FService.Infrastructure.Persistence
             catch (Exception ex)
             {
                 logs.Error("Exception en el repositorio : getFormasPago() - " + ex.Message);
-                // Rows added before a failure stay in the list, so after an error the caller gets
-                // a partial result, or an empty one, that looks like a successful read. Only the
-                // message is logged.
-                return fp;
+                // The message is logged and the exception rethrown, so after an error the caller
+                // gets no partial or empty result that looks like a successful read.
+                throw;
             }
         }
     }

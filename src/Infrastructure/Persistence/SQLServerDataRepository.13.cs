@@ -16,7 +16,7 @@ namespace FService.Infrastructure.Persistence
         /// <summary>
         /// Reads expense rows with fecha strictly between ini and fin, both ends excluded, each
         /// with its detail movements under gastosmovtos. On any exception the error is logged and
-        /// the rows built so far are returned, so a partial list looks the same as a complete one.
+        /// rethrown, so a partial list is never returned as a complete one.
         /// </summary>
         public List<ExpandoObject> getGastos(DateTime ini,DateTime fin)
         {
@@ -74,12 +74,11 @@ namespace FService.Infrastructure.Persistence
                             List<ExpandoObject> comDetalles = new List<ExpandoObject>();
                             // Detail movements are fetched once per expense row, while this reader
                             // is still open. If idgasto is null or not an integer, int.Parse
-                            // throws, and the catch stops the read at this row.
+                            // throws, and the catch logs and rethrows it.
                             comDetalles = getGastosMovs(int.Parse(Reader["idgasto"].ToString()));
                             newObject.gastosmovtos = comDetalles;
 
-                            // The row is added only after its details load, so a failure while
-                            // fetching details leaves this row out of the partial result.
+                            // The row is added only after its details load.
                             lstgastos.Add(newObject);
 
                         }
@@ -91,9 +90,9 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                // Only the message is logged; the stack trace is lost.
+                // Only the message is logged; the exception is rethrown.
                 logs.Error("Exception en el repositorio : getGastos() - " + ex.Message);
-                return lstgastos;
+                throw;
             }
         }
 

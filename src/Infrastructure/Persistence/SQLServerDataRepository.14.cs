@@ -12,8 +12,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns one expando per gastosmovtos row whose idgasto matches id, holding only six
-        /// columns. Never returns null: no match gives an empty list, and a failure gives the rows
-        /// read before it.
+        /// columns. Never returns null: no match gives an empty list, and a failure is logged and
+        /// rethrown.
         /// </summary>
         public System.Collections.Generic.List<ExpandoObject> getGastosMovs(int id)
         {
@@ -51,9 +51,9 @@ namespace FService.Infrastructure.Persistence
                 catch (Exception e)
                 {
                     logs.Error("Exception en el repositorio : getGastosMovs() - " + e.Message);
-                    // The error is only logged; callers cannot tell a partial list from a complete
-                    // one.
-                    return gastos;
+                    // The error is logged and rethrown, so callers never take a partial list for a
+                    // complete one.
+                    throw;
                 }
             }
         }

@@ -15,12 +15,12 @@ namespace FService.Infrastructure.Persistence
 
         /// <summary>
         /// Reads every row of grupos into one dynamic object per row, with keys named after the
-        /// columns. Never throws: on any failure the error is logged and the rows read before it
-        /// are returned, so an empty list can mean either no rows or an early failure.
+        /// columns. On any failure the error is logged and rethrown, so an empty list means no
+        /// rows.
         /// </summary>
         public List<ExpandoObject> getGrupos()
         {
-            // Created outside the try so the catch can return the partial list.
+            // Created outside the try; the catch rethrows instead of returning it.
             List<ExpandoObject> item = new List<ExpandoObject>();
 
             try
@@ -75,7 +75,7 @@ namespace FService.Infrastructure.Persistence
             catch (Exception ex)
             {
                 this.logs.Error($@"Exception en el repositorio : getGrupos() - {ex.Message}");
-                return item;
+                throw;
             }
         }
         #endregion

@@ -10,8 +10,7 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Reads every row of gruposi into one record each. On any failure the error is logged and
-        /// the rows read so far are returned, so callers cannot tell a partial or failed read from
-        /// a short table.
+        /// rethrown, so callers can tell a failed read from a short table.
         /// </summary>
         public List<ExpandoObject> getGruposi()
         {
@@ -53,9 +52,9 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception e)
             {
-                // Only the message is logged. The stack trace and inner exception are dropped.
+                // Only the message is logged; the exception itself is rethrown.
                 logs.Error("Exception en el repositorio : getGruposi() - " + e.Message);
-                return grupos;
+                throw;
             }
         }
         public List<ExpandoObject> getGruposiClasificacion()
@@ -86,7 +85,7 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getGruposiClasificacion() - " + e.Message);
-                return grupos;
+                throw;
             }
         }
 
@@ -124,7 +123,7 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getHorarioTurnos() - " + e.Message);
-                return horarios;
+                throw;
             }
         }
     }

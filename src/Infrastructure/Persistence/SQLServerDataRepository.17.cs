@@ -11,13 +11,12 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Reads every row of insumospresentacionesdetalle with no filter, one ExpandoObject per
-        /// row. On failure it logs and returns the rows read so far, so a partial list cannot be
-        /// told apart from a full one.
+        /// row. On failure it logs and rethrows, so a partial list is never taken for a full one.
         /// </summary>
         public List<ExpandoObject> getInsumoPresentacionesDet()
         {
-            // Created before the try so the catch block can return whatever was read before the
-            // error.
+            // Created before the try; the catch block rethrows rather than returning what was read
+            // before the error.
             List<ExpandoObject> presentaciones = new List<ExpandoObject>();
             try
             {
@@ -60,9 +59,9 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception e)
             {
-                // Only the message is logged; the stack trace is lost.
+                // Only the message is logged; the exception is rethrown.
                 logs.Error($"Exception en el repositorio : getInsumoPresentacionesDet() - {e.Message}");
-                return presentaciones;
+                throw;
             }
         }
 

@@ -11,14 +11,13 @@ namespace FService.Infrastructure.Persistence
     public partial class SQLServerDataRepository : IDataRepository
     {
         /// <summary>
-        /// Reads every row of insumospresentaciones into a list of dynamic records. Never throws:
-        /// on any failure it logs the message and returns the rows read so far, so an empty list
-        /// can mean no rows or an early error.
+        /// Reads every row of insumospresentaciones into a list of dynamic records. On any
+        /// failure it logs the message and rethrows, so an empty list means no rows.
         /// </summary>
         public List<ExpandoObject> getInsumoPresentaiones()
         {
-            // Created before the try so the catch can return whatever was collected before the
-            // failure.
+            // Created before the try; the catch rethrows rather than returning what was collected
+            // before the failure.
             List<ExpandoObject> response = new List<ExpandoObject>();
             try
             {
@@ -55,13 +54,13 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getInsumoPresentaiones() - " + e.Message);
-                return response;
+                throw;
             }
         }
 
         /// <summary>
         /// Reads every row of insumos, including the preparation timing columns. Like the method
-        /// above, it logs failures and returns the partial list instead of throwing.
+        /// above, it logs failures and rethrows instead of returning the partial list.
         /// </summary>
         public List<ExpandoObject> getInsumos()
         {
@@ -100,7 +99,7 @@ namespace FService.Infrastructure.Persistence
                 catch (Exception e)
                 {
                     logs.Error("Exception en el repositorio : getInsumos() - " + e.Message);
-                    return response;
+                    throw;
                 }
             }
 

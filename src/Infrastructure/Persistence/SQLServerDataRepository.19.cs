@@ -62,9 +62,9 @@ namespace FService.Infrastructure.Persistence
 			catch (Exception ex)
 			{
 				logs.Error("Exception en el repositorio : getInsumosDetalle() - " + ex.Message);
-				// On failure the caller gets whatever rows were added before the exception,
-				// possibly an empty list, and never an exception or null.
-				return obj;
+				// On failure the error is logged and rethrown, so the caller never gets the rows added
+				// before the exception as a complete list.
+				throw;
 			}
 		}
 	}

@@ -53,11 +53,10 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception e)
                 {
-                    // Only the message is logged, and the caller receives whatever rows were added
-                    // before the failure, so a partial list is indistinguishable from a complete
-                    // one.
+                    // The message is logged and the exception rethrown, so a partial list is never
+                    // taken for a complete one.
                     logs.Error("Exception en el repositorio : getChequesPagos() - " + e.Message);
-                    return chequepago;
+                    throw;
                 }
             }
         }
@@ -75,7 +74,7 @@ namespace FService.Infrastructure.Persistence
                 using (SqlConnection conn = new SqlConnection(connectionString))
                 {
                     // Parameters are typed DateTime, so values before 1753 make the command fail
-                    // and end in the catch with an empty or partial list.
+                    // and end in the catch, which logs and rethrows.
                     SqlCommand command = new SqlCommand("select * from bitacorasistema where fecha > @from and fecha < @to ;", conn);
                     command.Parameters.Add("@from", System.Data.SqlDbType.DateTime);
                     command.Parameters["@from"].Value = ini;
@@ -113,7 +112,7 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getBitacoraSistema() - " + e.Message);
-                return chequepago;
+                throw;
             }
         }
     }

@@ -62,10 +62,9 @@ namespace FService.Infrastructure.Persistence
             catch (Exception ex)
             {
                 logs.Error("Exception en el repositorio : getMeseros() - " + ex.Message);
-                // On any failure the rows already added are returned, so callers cannot tell a
-                // partial list from a complete one; an empty list means either no rows or an error
-                // before the first row.
-                return mesero;
+                // On any failure the error is logged and rethrown, so callers never take a partial
+                // list for a complete one; an empty list means no rows.
+                throw;
             }
         }
     }

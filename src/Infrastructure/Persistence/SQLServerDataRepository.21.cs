@@ -12,7 +12,7 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns each warehouse movement strictly between ini and fin as a dynamic object, one
-        /// per row. On error it logs and returns whatever was read so far.
+        /// per row. On error it logs and rethrows.
         /// </summary>
         public List<ExpandoObject> getMovsAlmacen(DateTime ini, DateTime fin)
         {
@@ -60,9 +60,9 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getMovsAlmacen() - " + e.Message);
-                // Rows added before the failure stay in the list, so callers cannot tell a partial
-                // result from a complete one.
-                return result;
+                // The failure is rethrown, so callers never take a partial result for a complete
+                // one.
+                throw;
             }
         }
 
@@ -102,7 +102,7 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getMovsAlmacenKpi() - " + e.Message);
-                return result;
+                throw;
             }
         }
     }

@@ -12,8 +12,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns one record per movsinv row strictly between ini and fin; rows dated exactly at
-        /// either bound are excluded. On any failure the rows read so far are returned after
-        /// logging, so callers cannot tell a partial list from a complete one.
+        /// either bound are excluded. On any failure the error is logged and rethrown, so callers
+        /// never take a partial list for a complete one.
         /// </summary>
         public List<ExpandoObject> getMovsInventario(DateTime ini, DateTime fin)
         {
@@ -73,7 +73,7 @@ namespace FService.Infrastructure.Persistence
             catch (Exception ex)
             {
                 logs.Error("Exception en el repositorio : getMovsInventario() - " + ex.Message);
-                return result;
+                throw;
             }
 
         }
@@ -123,9 +123,9 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception ex)
             {
-                // An empty list is returned on failure, the same as when the table has no rows.
+                // A failure is logged and rethrown, so it is never taken for an empty table.
                 logs.Error("Exception en el repositorio : getMovsInvetarioKpi() - " + ex.Message);
-                return result;
+                throw;
             }
 
         }

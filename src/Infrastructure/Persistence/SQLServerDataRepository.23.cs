@@ -11,13 +11,12 @@ namespace FService.Infrastructure.Persistence
     {
 
         /// <summary>
-        /// Returns one record per row of productos, each field converted to a string. Never throws:
-        /// on any failure the error is logged and the rows read so far are returned, so an empty or
-        /// partial list does not prove the table is empty.
+        /// Returns one record per row of productos, each field converted to a string. On any
+        /// failure the error is logged and rethrown, so an empty list means the table is empty.
         /// </summary>
         public List<ExpandoObject> getProductos()
         {
-            // Created outside the try so the catch can still return whatever rows were added
+            // Created outside the try; the catch rethrows rather than returning the rows added
             // before the failure.
             List<ExpandoObject> values = new List<ExpandoObject>();
             try
@@ -51,7 +50,7 @@ namespace FService.Infrastructure.Persistence
             {
                 // Only the exception message is logged.
                 logs.Error("Exception en el repositorio : getProductos() - " + e.Message );
-                return values;
+                throw;
             }
         }
     }

@@ -10,13 +10,13 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Reads every row of productos into one ExpandoObject per row, keyed by the column names
-        /// read below. Errors are never thrown to the caller; on failure it returns whatever rows
-        /// were already added, so an empty list can mean either no products or an early failure.
+        /// read below. Errors are logged and rethrown to the caller, so an empty list means no
+        /// products.
         /// </summary>
         public List<System.Dynamic.ExpandoObject> getProductosDetalle()
         {
-            // Created before the try so the catch can return the rows read before an exception,
-            // giving a partial list rather than null.
+            // Created before the try; the catch rethrows, so the caller gets no partial list and
+            // never null.
             List<System.Dynamic.ExpandoObject> lista = new List<System.Dynamic.ExpandoObject>();
             try
             {
@@ -34,8 +34,7 @@ namespace FService.Infrastructure.Persistence
                         // The reader is not wrapped in its own using; it is left open until the
                         // connection is disposed.
                         SqlDataReader rd = sqlComm.ExecuteReader();
-                        // With no rows the loop is skipped and an empty list is returned, the same
-                        // result as a failed query.
+                        // With no rows the loop is skipped and an empty list is returned.
                         if (rd.HasRows == true)
                         {
                             while (rd.Read() == true)
@@ -138,7 +137,7 @@ namespace FService.Infrastructure.Persistence
                 // Only the message is logged, not the stack trace, so the failing column or row is
                 // not recorded.
                 logs.Error("Exception en el repositorio : getProductosDetalle() - " + ex.Message);
-                return lista;
+                throw;
             }
         }
     }

@@ -15,8 +15,8 @@ namespace FService.Infrastructure.Persistence
         /// </summary>
         public List<ExpandoObject> getStockInsumos()
         {
-            // Created outside the try so the catch can return the rows read so far instead of
-            // null.
+            // Created outside the try; the catch rethrows instead of returning the rows read so
+            // far.
             List<ExpandoObject> result = new List<ExpandoObject>();
             try
             {
@@ -56,13 +56,13 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getStockInsumos() - " + e.Message);
-                // Rows added before the failure stay in the list, so callers can get a partial set
-                // and cannot tell it from a complete one; only the log shows the error.
-                return result;
+                // The failure is logged and rethrown, so callers never take a partial set for a
+                // complete one.
+                throw;
             }
         }
         /// <summary>
-        /// Same contract as getStockInsumos: a list of records, possibly partial if reading fails.
+        /// Same contract as getStockInsumos: a list of records, or an exception if reading fails.
         /// </summary>
         public List<ExpandoObject> getTipoDescuento()
         {
@@ -96,11 +96,11 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getTipoDescuento() - " + e.Message);
-                return result;
+                throw;
             }
         }
         /// <summary>
-        /// Same contract as getStockInsumos: a list of records, possibly partial if reading fails.
+        /// Same contract as getStockInsumos: a list of records, or an exception if reading fails.
         /// </summary>
         public List<ExpandoObject> getTipoGastos()
         {
@@ -132,7 +132,7 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getTipoGastos() - " + e.Message);
-                return result;
+                throw;
             }
         }
     }

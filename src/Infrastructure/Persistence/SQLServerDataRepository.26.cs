@@ -65,11 +65,11 @@ namespace FService.Infrastructure.Persistence
             }
             catch (Exception e)
             {
-                // The error is only logged, so the caller cannot tell a failure from an empty
+                // The error is logged and rethrown, so the caller can tell a failure from an empty
                 // table.
                 logs.Error("Exception en el repositorio : getTurnos() - " + e.Message);
-                // Rows read before the failure stay in the list, so the result may be partial.
-                return listaTurnos;
+                // Rows read before the failure are not returned.
+                throw;
             }
         }
     }

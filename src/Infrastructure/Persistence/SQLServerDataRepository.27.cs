@@ -16,8 +16,7 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Reads every row of dbo.subtipogastos into one dynamic record per row. On any exception
-        /// it logs the message and returns the rows read so far, so an empty list can mean either
-        /// no rows or a failure.
+        /// it logs the message and rethrows, so an empty list means no rows.
         /// </summary>
         public List<ExpandoObject> getSubTipoGastos()
         {
@@ -44,8 +43,8 @@ namespace FService.Infrastructure.Persistence
 
                     if (msg.HasRows)
                     {
-                        // Each record is added as soon as it is read, which is why a failure
-                        // partway through still returns the earlier rows.
+                        // Each record is added as soon as it is read; a failure partway through
+                        // discards them.
                         while (msg.Read())
                         {
                             dynamic expandoDict = new ExpandoObject();
@@ -73,14 +72,14 @@ namespace FService.Infrastructure.Persistence
             {
                 // Only e.Message is logged, not the stack trace.
                 logs.Error("Exception en el repositorio : getSubTipoGastos() - " + e.Message);
-                return listModel;
+                throw;
             }
 
         }
         /// <summary>
         /// Reads every row of dbo.configuracion with the cut-off start, cut-off end, next-day flag
-        /// and reindexing values. The same rule holds: errors are logged and the partial list is
-        /// returned, so callers must handle an empty list.
+        /// and reindexing values. The same rule holds: errors are logged and rethrown, so an
+        /// empty list means no rows.
         /// </summary>
         public List<ExpandoObject> getConfiguracion()
         {
@@ -130,7 +129,7 @@ namespace FService.Infrastructure.Persistence
             {
                 
                 logs.Error("Exception en el repositorio : getConfiguracion() - " + e.Message);
-                return listModel;
+                throw;
             }
 
         }

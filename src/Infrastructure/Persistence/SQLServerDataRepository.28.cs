@@ -72,9 +72,9 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 this.logs.Error("Exception en el repositorio : getMovimientosCaja() - " + e.Message);
-                // Any failure after rows were read returns the partial list, so callers cannot
-                // tell a short result from a complete one; only the log shows the error.
-                return movimientos;
+                // Any failure after rows were read is logged and rethrown, so callers never take a
+                // short result for a complete one.
+                throw;
             }
         }
     }

@@ -11,8 +11,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns one dynamic record per CashMovementsType row, each holding its column values as
-        /// strings. On any exception the error is logged and the rows read so far are returned, so
-        /// callers may get a partial list instead of an exception.
+        /// strings. On any exception the error is logged and rethrown, so callers never get a
+        /// partial list instead of an exception.
         /// </summary>
         public List<ExpandoObject> getCashMovsType()
         {
@@ -48,7 +48,7 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : CashMovementsType() - " + e.Message);
-                return lista;
+                throw;
             }
         }
 

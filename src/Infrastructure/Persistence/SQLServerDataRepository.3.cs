@@ -12,8 +12,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns cancellations whose fecha lies strictly between ini and fin; rows exactly at
-        /// either bound are left out. On a database error the rows read so far are returned, so an
-        /// empty or partial list does not prove there were none.
+        /// either bound are left out. A database error is logged and rethrown, so an empty list
+        /// means there were none.
         /// </summary>
         public List<ExpandoObject> getCancela( DateTime ini, DateTime fin)
         {
@@ -64,7 +64,7 @@ namespace FService.Infrastructure.Persistence
                 {
                     // Only the message is logged; the stack trace is dropped.
                     logs.Error( "Exception en el repositorio : getCancela() - " + e.Message);
-                    return canc;
+                    throw;
                 }
 
             }

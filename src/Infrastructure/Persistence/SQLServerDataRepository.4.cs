@@ -29,8 +29,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Reads tempcancela rows whose fecha lies strictly between ini and fin; rows stamped
-        /// exactly at either bound are left out. Never returns null: on any error the rows read so
-        /// far come back.
+        /// exactly at either bound are left out. Never returns null: any error is logged and
+        /// rethrown.
         /// </summary>
         public List<ExpandoObject> getCancelaTmp(DateTime ini, DateTime fin)
         {
@@ -81,10 +81,10 @@ namespace FService.Infrastructure.Persistence
                 catch (Exception ex)
                 {
                     
-                    // Only the message is logged; the caller cannot tell a failed read from a
-                    // short result.
+                    // The message is logged and the exception rethrown, so the caller can tell a
+                    // failed read from a short result.
                     logs.Error("Exception en el repositorio : getCancelaTmp() - " + ex.Message);
-                    return consul;
+                    throw;
                 }
             }
         }

@@ -10,8 +10,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Reads bills whose fecha lies strictly between ini and fin; rows exactly at either bound
-        /// are excluded. Never throws: on any error it logs and returns the bills read so far, so
-        /// callers cannot tell a partial list from a complete one.
+        /// are excluded. On any error it logs and rethrows, so callers never take a partial list
+        /// for a complete one.
         /// </summary>
         public List<ExpandoObject> getCheques(DateTime ini, DateTime fin) {
             List<ExpandoObject>  lista =  new List<ExpandoObject>();
@@ -136,7 +136,7 @@ namespace FService.Infrastructure.Persistence
                 {
                     // Only the message is logged, without stack trace or the folio being read.
                     logs.Error("Exception en el repositorio : getCheques() - " + e.Message);
-                    return lista;
+                    throw;
                 }
             }
         }

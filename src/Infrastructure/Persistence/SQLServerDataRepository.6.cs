@@ -15,8 +15,8 @@ namespace FService.Infrastructure.Persistence
         /// </summary>
         public List<System.Dynamic.ExpandoObject> getChequesDet(DateTime ini, DateTime fin)
         {
-            // Created before the try so the catch can return the rows already read: a failure
-            // partway yields a partial list, not an exception.
+            // Created before the try; a failure partway is rethrown, so it yields an exception, not
+            // a partial list.
             List<System.Dynamic.ExpandoObject> resultados = new List<System.Dynamic.ExpandoObject>();
             using (SqlConnection conn = new SqlConnection(connectionString))
             {
@@ -74,9 +74,9 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception e)
                 {
-                    // Only the message is logged, then the rows read so far are returned.
+                    // Only the message is logged, then the exception is rethrown.
                     logs.Error("Exception en el repositorio : getChequesDet() - " + e.Message);
-                    return resultados;
+                    throw;
                 }
             }
         }

@@ -82,8 +82,8 @@ namespace FService.Infrastructure.Persistence
                             record.usuarioapertura = getColum(reader, "usuarioapertura");
                             record.usuariopago = getColum(reader, "usuariopago");
 
-                            // Each record is added as soon as it is filled, so rows read before a
-                            // failure are still in the list.
+                            // Each record is added as soon as it is filled; a failure discards the
+                            // list.
                             rows.Add(record);
                         }
                     }
@@ -94,10 +94,10 @@ namespace FService.Infrastructure.Persistence
                 }
                 catch (Exception ex)
                 {
-                    // On any exception only the message is logged and the rows read so far are
-                    // returned, so callers cannot tell a partial read from a complete one.
+                    // On any exception the message is logged and the exception rethrown, so callers
+                    // never take a partial read for a complete one.
                     this.logs.Error("Exception en el repositorio : getChequesDetTemp() - " + ex.Message);
-                    return rows;
+                    throw;
                 }
             }
         }

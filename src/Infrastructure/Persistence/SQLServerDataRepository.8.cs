@@ -15,9 +15,8 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns one expando per row of tempcheques whose fecha falls strictly between ini and
-        /// fin, each carrying its payments under chequespagos. On any exception the rows read so
-        /// far are returned rather than an error, so a partial list cannot be told apart from a
-        /// complete one.
+        /// fin, each carrying its payments under chequespagos. On any exception the error is
+        /// logged and rethrown, so a partial list is never returned.
         /// </summary>
         public List<ExpandoObject> getChequesTmp(DateTime ini, DateTime fin)
         {
@@ -101,8 +100,7 @@ namespace FService.Infrastructure.Persistence
                             List<ExpandoObject> chequespagos = new List<ExpandoObject>();
 
                             // This runs while the reader is still open, once per bill; folio must
-                            // parse as an int or the exception ends the loop and only the bills
-                            // already added are returned.
+                            // parse as an int or the exception ends the loop and is rethrown.
                             chequespagos = getChequesTmpPagos(int.Parse(dr["folio"].ToString()));
 
                             temp.chequespagos = chequespagos;
@@ -120,7 +118,7 @@ namespace FService.Infrastructure.Persistence
                     // Only the message is logged, not the stack trace or the range that was
                     // requested.
                     logs.Error("Exception en el repositorio : getChequesTmp() - " + e.Message);
-                    return chequestmp;
+                    throw;
                 }
             }
         }

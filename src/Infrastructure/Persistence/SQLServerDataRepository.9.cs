@@ -11,8 +11,7 @@ namespace FService.Infrastructure.Persistence
     {
         /// <summary>
         /// Returns one ExpandoObject per tempchequespagos row whose folio equals id, or an empty
-        /// list when none match; a database error is logged and also yields an empty or partially
-        /// filled list.
+        /// list when none match; a database error is logged and rethrown.
         /// </summary>
         public List<System.Dynamic.ExpandoObject> getChequesTmpPagos(int id)
         {
@@ -52,8 +51,8 @@ namespace FService.Infrastructure.Persistence
                 {
                     // Only the message is logged; the stack trace is dropped.
                     logs.Error("Exception en el repositorio :  - " + ex.Message);
-                    // Rows read before the failure stay in the list and are still returned.
-                    return pagos;
+                    // Rows read before the failure are not returned.
+                    throw;
                 }
             }
         }

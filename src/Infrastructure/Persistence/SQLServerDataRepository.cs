@@ -43,8 +43,7 @@ namespace FService.Infrastructure.Persistence
                     // The reader is not in its own using block; it is released when the connection
                     // is disposed at the end of the outer using.
                     SqlDataReader reader = cmd.ExecuteReader();
-                    // With no rows the loop is skipped and an empty list is returned, the same
-                    // result as a caught exception apart from the log entry.
+                    // With no rows the loop is skipped and an empty list is returned.
                     if (reader.HasRows)
                     {
                         while (reader.Read())
@@ -68,9 +67,9 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getAlmacenes() - " + e.Message);
-                // Returning the partly filled list means a failure mid-read yields the rows read
-                // so far, not an error; callers cannot tell a short result from a complete one.
-                return salida;
+                // Rethrowing means a failure mid-read yields an error, not the rows read so far, so
+                // callers can tell a short result from a failure.
+                throw;
             }
         }
 
@@ -105,8 +104,8 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getAreas() - " + e.Message);
-                // As in getAlmacenes, a failure returns whatever areas were already read.
-                return salida;
+                // As in getAlmacenes, a failure is logged and rethrown.
+                throw;
             }
         }
 
@@ -140,9 +139,8 @@ namespace FService.Infrastructure.Persistence
             catch (Exception e)
             {
                 logs.Error("Exception en el repositorio : getAreasRestaurant() - " + e.Message);
-                // As in getAlmacenes, a failure returns whatever restaurant areas were already
-                // read.
-                return salida;
+                // As in getAlmacenes, a failure is logged and rethrown.
+                throw;
             }
         }
     }
