@@ -94,15 +94,14 @@ CREATE TABLE meseros (
     accesoindicadormesas text, turnoabierto text, comision text
 );
 CREATE TABLE movtosalmacen (
-    fecha timestamp, movto integer, idcompra integer, traspaso text, invfisico text, concepto text,
-    insumo text, costo numeric, cantidad numeric, almacen text, idpedido integer,
-    enviadoacentral text, idalmacen integer, idconcepto text
+    fecha timestamp, movto integer, idcompra integer, traspaso text, invfisico text, insumo text,
+    costo numeric, cantidad numeric, idpedido integer, enviadoacentral text, idalmacen integer,
+    idconcepto text
 );
 CREATE TABLE movsinv (
     fecha timestamp, foliocheque text, movto integer, idcompra integer, traspaso text,
-    invfisico text, idconcepto text, insumo text, costo numeric, cantidad numeric, almacen text,
-    idturno text, presentaciondestino text, idpedido integer, enviadoacentral text,
-    idalmacen integer
+    invfisico text, idconcepto text, insumo text, costo numeric, cantidad numeric, idturno text,
+    presentaciondestino text, idpedido integer, enviadoacentral text, idalmacen integer
 );
 CREATE TABLE productos (
     idproducto integer, descripcion text, idgrupo integer, nombrecorto text, comentario text,
@@ -245,14 +244,14 @@ INSERT INTO gastos (idgasto, folio, fecha, referencia, Idtipogasto, idsubtipogas
     (1, 1, '2026-12-06 18:00:00', 'Recibo de luz', 1, 1, 3), (2, 2, '2026-12-09 10:00:00', 'Gas', 1, 1, 3);
 INSERT INTO gastosmovtos (idgasto, folio, cantidad, descripcion, costo, iva) VALUES
     (1, 1, 1, 'Consumo noviembre', 450, 72), (2, 2, 1, 'Tanque', 300, 48);
-INSERT INTO movtosalmacen (fecha, movto, concepto, insumo, costo, cantidad, almacen, idalmacen, idconcepto) VALUES
-    ('2026-12-02 10:00:00', 1, 'Compra', '10', 100, 5, '1', 1, 'E01'),
-    ('2026-12-03 11:00:00', 2, 'Salida a cocina', '10', 30, 1, '1', 1, 'S01'),
-    ('2026-11-15 11:00:00', 3, 'Compra', '11', 50, 2, '2', 2, 'E01');
-INSERT INTO movsinv (fecha, movto, idconcepto, insumo, costo, cantidad, almacen, idalmacen) VALUES
-    ('2026-12-04 10:00:00', 1, 'E02', '11', 40, 2, '1', 1),
-    ('2026-12-04 12:00:00', 2, 'S02', '11', 15, 1, '1', 1),
-    ('2026-12-20 12:00:00', 3, 'S02', '10', 25, 1, '2', 2);
+INSERT INTO movtosalmacen (fecha, movto, insumo, costo, cantidad, idalmacen, idconcepto) VALUES
+    ('2026-12-02 10:00:00', 1, '10', 100, 5, 1, 'E01'),
+    ('2026-12-03 11:00:00', 2, '10', 30, 1, 1, 'S01'),
+    ('2026-11-15 11:00:00', 3, '11', 50, 2, 2, 'E01');
+INSERT INTO movsinv (fecha, movto, idconcepto, insumo, costo, cantidad, idalmacen) VALUES
+    ('2026-12-04 10:00:00', 1, 'E02', '11', 40, 2, 1),
+    ('2026-12-04 12:00:00', 2, 'S02', '11', 15, 1, 1),
+    ('2026-12-20 12:00:00', 3, 'S02', '10', 25, 1, 2);
 INSERT INTO movtoscaja (folio, foliomovto, tipo, concepto, importe, fecha, comisionista, IdCashMovementType) VALUES
     (1, 1, 2, 'Retiro para cambio', 500, '2026-12-03 09:00:00', 'Luis', 1),
     (2, 2, 2, 'Retiro', 100, '2026-11-30 09:00:00', 'Ana', 1);

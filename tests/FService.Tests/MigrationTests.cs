@@ -15,7 +15,7 @@ namespace FService.Tests
         private static readonly string[] Flags =
         {
             "almacenes", "cheques", "cheques_detalles_temp", "compras", "gastos", "gruposi", "insumosdetalle",
-            "kpi_mov_almacen", "movscaja", "movsCashType"
+            "kpi_mov_almacen", "movscaja", "movsCashType", "movsinv", "movtosalmacen"
         };
 
         private readonly Branch branch = new Branch();
@@ -37,7 +37,7 @@ namespace FService.Tests
         private static void AssertRequestedDatasets(Dictionary<string, JObject> posts)
         {
             Assert.Equal(new[] { "set_almacenes", "set_cashMovsType", "set_cheques", "set_chequesDetTmp", "set_compras", "set_gastos",
-                "set_gruposi", "set_insumosdetalle", "set_movscaja", "set_mvakpi" }, posts.Keys.OrderBy(k => k, System.StringComparer.Ordinal));
+                "set_gruposi", "set_insumosdetalle", "set_movscaja", "set_movsinv", "set_movtosalmacen", "set_mvakpi" }, posts.Keys.OrderBy(k => k, System.StringComparer.Ordinal));
             Assert.All(posts.Values, post => Assert.Equal(Id, (int)post["sucursal"]));
 
             Assert.Equal(new[] { "1", "2" }, Values(posts["set_almacenes"], "almacenes", "idalmacen"));
@@ -63,6 +63,11 @@ namespace FService.Tests
             JObject movscaja = posts["set_movscaja"];
             Assert.Equal(new[] { "1" }, Values(movscaja, "movscaja", "folio"));
             Assert.Equal("Luis", (string)movscaja["movscaja"][0]["comisionista"]);
+
+            // Movements carry the concept and warehouse ids the KPIs group by.
+            Assert.Equal(new[] { "E01", "S01" }, Values(posts["set_movtosalmacen"], "movtosalmacen", "idconcepto"));
+            Assert.Equal(new[] { "1", "1" }, Values(posts["set_movtosalmacen"], "movtosalmacen", "idalmacen"));
+            Assert.Equal(new[] { "1", "1" }, Values(posts["set_movsinv"], "movsinv", "idalmacen"));
 
             // The KPI adds up E… concepts as entradas and S… as salidas per warehouse, whatever the date.
             JToken almacen1 = posts["set_mvakpi"]["kpis"].Single(k => (string)k["idalmacen"] == "1");

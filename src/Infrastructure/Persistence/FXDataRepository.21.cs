@@ -39,14 +39,13 @@ namespace FService.Infrastructure.Persistence
                             xpando.idcompra = this.getColum(dr, "idcompra");
                             xpando.traspaso = this.getColum(dr, "traspaso");
                             xpando.invfisico = this.getColum(dr, "invfisico");
-                            // Several members take names that differ from their source columns,
-                            // such as concepto becoming idconcepto. Code that reads these objects
-                            // depends on the member names used here.
-                            xpando.idconcepto = this.getColum(dr, "concepto");
+                            // insumo is read as idinsumospresentaciones. Code that reads these
+                            // objects depends on the member names used here.
+                            xpando.idconcepto = this.getColum(dr, "idconcepto");
                             xpando.idinsumospresentaciones = this.getColum(dr, "insumo");
                             xpando.costo = this.getColum(dr, "costo");
                             xpando.cantidad = this.getColum(dr, "cantidad");
-                            xpando.idalmacen = this.getColum(dr, "almacen");
+                            xpando.idalmacen = this.getColum(dr, "idalmacen");
                             xpando.idpedido = this.getColum(dr, "idpedido");
                             xpando.enviadoacentral = this.getColum(dr, "enviadoacentral");
 

@@ -40,12 +40,12 @@ namespace FService.Infrastructure.Persistence
                             e.traspaso = getColum(reader, "traspaso");
                             e.invfisico = getColum(reader, "invfisico");
                             e.idconcepto = getColum(reader, "idconcepto");
-                            // The column names "insumo" and "almacen" differ from the property
-                            // names idinsumo and idalmacen that callers read.
+                            // The column name "insumo" differs from the property name idinsumo
+                            // that callers read.
                             e.idinsumo = getColum(reader, "insumo");
                             e.costo = getColum(reader, "costo");
                             e.cantidad = getColum(reader, "cantidad");
-                            e.idalmacen = getColum(reader, "almacen");
+                            e.idalmacen = getColum(reader, "idalmacen");
                             e.idturno = getColum(reader, "idturno");
                             e.presentaciondestino = getColum(reader, "presentaciondestino");
                             e.idpedido = getColum(reader, "idpedido");

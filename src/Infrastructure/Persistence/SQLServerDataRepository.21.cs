@@ -40,14 +40,13 @@ namespace FService.Infrastructure.Persistence
                             mov.idcompra = getColum(reader, "idcompra");
                             mov.traspaso = getColum(reader, "traspaso");
                             mov.invfisico = getColum(reader, "invfisico");
-                            // Several property names differ from their column names (concepto
-                            // becomes idconcepto, insumo becomes idinsumospresentaciones, almacen
-                            // becomes idalmacen). Callers read the property names.
-                            mov.idconcepto = getColum(reader, "concepto");
+                            // insumo becomes idinsumospresentaciones. Callers read the property
+                            // names.
+                            mov.idconcepto = getColum(reader, "idconcepto");
                             mov.idinsumospresentaciones = getColum(reader, "insumo");
                             mov.costo = getColum(reader, "costo");
                             mov.cantidad = getColum(reader, "cantidad");
-                            mov.idalmacen = getColum(reader, "almacen");
+                            mov.idalmacen = getColum(reader, "idalmacen");
                             mov.idpedido = getColum(reader, "idpedido");
                             mov.enviadoacentral = getColum(reader, "enviadoacentral");
                             result.Add(mov);
