@@ -7,7 +7,7 @@ using static FService.Tests.Branch;
 namespace FService.Tests
 {
     /// <summary>
-    /// J2, J3 and J4: one migration, as a timer tick runs it, against the stand-ins.
+    /// One migration, as a timer tick runs it, against the stand-ins.
     /// </summary>
     public class MigrationTests : System.IDisposable
     {

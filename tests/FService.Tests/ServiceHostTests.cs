@@ -8,7 +8,7 @@ namespace FService.Tests
 {
     public class ServiceHostTests
     {
-        // J1: the host starts the service, it keeps running, and SIGTERM stops it.
+        // The host starts the service, it keeps running, and SIGTERM stops it.
         [Fact]
         public void MonoServiceStartsAndStopsTheService()
         {
