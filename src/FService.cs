@@ -32,7 +32,6 @@ namespace FService
             {
                 GetRequestService service = new GetRequestService();
                 service.MigrateData();
-                return;
             }
             catch
             {   }

@@ -1,5 +1,4 @@
 using System.ServiceProcess;
-using FSevice.Application.Services;
 
 namespace FService
 {
@@ -18,8 +17,6 @@ namespace FService
             // Blocks until the service stops, and works only when the Service Control Manager
             // starts the process.
             ServiceBase.Run(ServicesToRun);
-            return;
-
         }
     }
 }

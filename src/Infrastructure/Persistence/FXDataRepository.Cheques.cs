@@ -102,8 +102,7 @@ namespace FService.Infrastructure.Persistence
                             // Payments are looked up by folio while this reader is still open, one
                             // extra query per check. folio must parse as an int; a null or
                             // non-numeric folio throws here, and the catch rethrows it.
-                            var chequespagos =  getChequesPagos(int.Parse(reader["folio"].ToString()));
-                            expando.chequespagos = chequespagos;
+                            expando.chequespagos = getChequesPagos(int.Parse(reader["folio"].ToString()));
                             items.Add(expando);
                         }
                     }

@@ -15,7 +15,7 @@ namespace FService.Infrastructure.Persistence
         /// </summary>
         public List<ExpandoObject> getChequesPagos(int id)
         {
-            List<ExpandoObject> listado = new List<ExpandoObject>(); ;
+            List<ExpandoObject> listado = new List<ExpandoObject>();
             using (OleDbConnection conexio2 = new OleDbConnection(connectionString))
             {
                 try

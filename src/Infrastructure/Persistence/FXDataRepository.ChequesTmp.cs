@@ -102,12 +102,10 @@ namespace FService.Infrastructure.Persistence
 
                             // Each check triggers its own payment query, so a range with N checks
                             // runs N extra lookups while this reader is still open.
-                            List<ExpandoObject> pagos = new List<ExpandoObject>();
                             // The folio is read raw and parsed here rather than taken from
                             // data.folio, so a null or non-integer folio throws and ends the whole
                             // read through the catch below.
-                            pagos = getChequesTmpPagos(int.Parse(reader["folio"].ToString()));
-                            data.chequespagos = pagos;
+                            data.chequespagos = getChequesTmpPagos(int.Parse(reader["folio"].ToString()));
 
                             // A check is added only after its payments load, so a failure part way
                             // through a row leaves that check out entirely.

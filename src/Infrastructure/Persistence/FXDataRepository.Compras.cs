@@ -67,11 +67,9 @@ namespace FService.Infrastructure.Persistence
                             compra.idcompracentral = getColum(Registro, "idcompracentral");
                             compra.polizagenerada = getColum(Registro, "polizagenerada");
 
-                            var movs = new List<ExpandoObject>();
                             // Line items are looked up by the purchase's folio, not by idcompra.
                             // If folio cannot be parsed as an Int32, the exception ends the read.
-                            movs = getComprasMovs(Int32.Parse(Registro["folio"].ToString()));
-                            compra.comprasmovs = movs;
+                            compra.comprasmovs = getComprasMovs(Int32.Parse(Registro["folio"].ToString()));
 
                             result.Add(compra);
                         }

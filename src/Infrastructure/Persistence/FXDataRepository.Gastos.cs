@@ -53,14 +53,10 @@ namespace FService.Infrastructure.Persistence
                             instance.folio = getColum(reader, "folio");
                             instance.EnviadoAF = getColum(reader, "EnviadoAF");
                             instance.IntentoEnvioAF = getColum(reader, "IntentoEnvioAF");
-                            var gastosmovs = new List<ExpandoObject>();
                             // Movement lines are looked up by folio, not idgasto. int.Parse throws
                             // on a null or non-numeric folio, which ends the whole read through
                             // the catch below.
-                            gastosmovs = getGastosMovs(int.Parse(reader["folio"].ToString()));
-                            // The lines are stored under "gastosmovtos", a property name that
-                            // differs from the local variable.
-                            instance.gastosmovtos = gastosmovs;
+                            instance.gastosmovtos = getGastosMovs(int.Parse(reader["folio"].ToString()));
                             list.Add(instance);
                         }
                     }

@@ -37,7 +37,7 @@ namespace FService.Infrastructure.Persistence
                     OleDbDataReader myReader = myCommand.ExecuteReader();
 
                     // If rows were returned, add them to the result.
-                    if (myReader.HasRows == true)
+                    if (myReader.HasRows)
                     {
                         while (myReader.Read())
                         {

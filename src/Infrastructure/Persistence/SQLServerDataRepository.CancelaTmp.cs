@@ -5,23 +5,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using FService.Domain.Utils;
-
-
-
-using System;
-using System.Collections.Generic;
-using System.Data;
-
-using System.Data.SqlClient;
-
-
-using System.Linq;
-
-
 using System.Dynamic;
 using Newtonsoft.Json;
-
-
 
 namespace FService.Infrastructure.Persistence
 {

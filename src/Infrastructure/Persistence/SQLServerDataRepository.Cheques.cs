@@ -114,15 +114,11 @@ namespace FService.Infrastructure.Persistence
 
                             //************************ obtiene y añade la lista de formas de pago que tuvo la cuenta*********************
 
-                            List<ExpandoObject> listaFormasPagos = new List<ExpandoObject>();
                             // Each bill's payments are fetched while this reader is still open,
                             // one lookup per row. An exception there, including int.Parse on a
                             // null or non-numeric folio, ends the loop, and the current bill is
                             // not added.
-                            listaFormasPagos = getChequesPagos(int.Parse(reader["folio"].ToString()));
-                            // chequespagos holds the list returned for this folio;
-                            // listaFormasPagos' initial empty list is replaced before use.
-                            myItem.chequespagos = listaFormasPagos;
+                            myItem.chequespagos = getChequesPagos(int.Parse(reader["folio"].ToString()));
 
                             lista.Add(myItem);
                         }

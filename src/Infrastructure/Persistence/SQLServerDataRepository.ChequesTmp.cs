@@ -97,13 +97,9 @@ namespace FService.Infrastructure.Persistence
                             temp.comentariodescuento = getColum(dr, "comentariodescuento");
                             temp.descuentocriterio = getColum(dr, "descuentocriterio");
 
-                            List<ExpandoObject> chequespagos = new List<ExpandoObject>();
-
                             // This runs while the reader is still open, once per bill; folio must
                             // parse as an int or the exception ends the loop and is rethrown.
-                            chequespagos = getChequesTmpPagos(int.Parse(dr["folio"].ToString()));
-
-                            temp.chequespagos = chequespagos;
+                            temp.chequespagos = getChequesTmpPagos(int.Parse(dr["folio"].ToString()));
 
                             chequestmp.Add(temp);
 

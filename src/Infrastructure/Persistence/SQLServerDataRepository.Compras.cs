@@ -69,13 +69,11 @@ namespace FService.Infrastructure.Persistence
                             expando.polizagenerada = getColum(reader, "polizagenerada");
 
                             //comprasmovs==============================
-                            List<ExpandoObject> comprasMovList = new List<ExpandoObject>();
                             // Each purchase's line items are fetched while this reader is still
                             // open, so the nested query needs its own connection or MARS. Parsing
                             // throws if idcompra is null or non-numeric, which drops the whole
                             // batch through the catch.
-                            comprasMovList = getComprasMovs(int.Parse(reader["idcompra"].ToString()));
-                            expando.comprasmovs = comprasMovList;
+                            expando.comprasmovs = getComprasMovs(int.Parse(reader["idcompra"].ToString()));
                             returnList.Add(expando);
 
                         }

@@ -71,12 +71,10 @@ namespace FService.Infrastructure.Persistence
                             newObject.EnviadoAF = getColum(Reader, "EnviadoAF");
                             newObject.IntentoEnvioAF = getColum(Reader, "IntentoEnvioAF");
 
-                            List<ExpandoObject> comDetalles = new List<ExpandoObject>();
                             // Detail movements are fetched once per expense row, while this reader
                             // is still open. If idgasto is null or not an integer, int.Parse
                             // throws, and the catch logs and rethrows it.
-                            comDetalles = getGastosMovs(int.Parse(Reader["idgasto"].ToString()));
-                            newObject.gastosmovtos = comDetalles;
+                            newObject.gastosmovtos = getGastosMovs(int.Parse(Reader["idgasto"].ToString()));
 
                             // The row is added only after its details load.
                             lstgastos.Add(newObject);

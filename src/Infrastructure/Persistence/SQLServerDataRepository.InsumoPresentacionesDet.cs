@@ -22,7 +22,7 @@ namespace FService.Infrastructure.Persistence
             {
                 using (SqlConnection conn = new SqlConnection(connectionString))
                 {
-                    string consulta = $"select * from insumospresentacionesdetalle;";
+                    string consulta = "select * from insumospresentacionesdetalle;";
                     var cmd = new SqlCommand(consulta, conn);
                     conn.Open();
                     SqlDataReader reader = cmd.ExecuteReader();

@@ -31,7 +31,7 @@ namespace FService.Infrastructure.Persistence
 						{
 							// The ExpandoObject is used through dynamic, so each assignment below
 							// adds a new key to that row's dictionary.
-							dynamic row = new ExpandoObject() as IDictionary<string, dynamic>;
+							dynamic row = new ExpandoObject();
 							row.idinsumo = getColum(reader, "idinsumo");
 							row.idempresa = getColum(reader, "idempresa");
 							row.inventariable = getColum(reader, "inventariable");

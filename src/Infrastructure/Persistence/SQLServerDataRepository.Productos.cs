@@ -31,15 +31,13 @@ namespace FService.Infrastructure.Persistence
                         while (reader.Read())
                         {
                             dynamic _d = new ExpandoObject();
-                            // Convert.ToString yields an empty string for null, so a missing value
-                            // reads as empty text, not null.
-                            _d.idproducto = (Convert.ToString(getColum(reader, "idproducto")));
-                            _d.descripcion = (Convert.ToString(getColum(reader, "descripcion")));
-                            _d.idgrupo = (Convert.ToString(getColum(reader, "idgrupo")));
-                            _d.nombrecorto = (Convert.ToString(getColum(reader, "nombrecorto")));
-                            _d.comentario = (Convert.ToString(getColum(reader, "comentario")));
-                            _d.idinsumospresentaciones = (Convert.ToString(getColum(reader, "idinsumospresentaciones")));
-                            _d.descripcion_detalle = (Convert.ToString(getColum(reader, "descripcion_detalle")));
+                            _d.idproducto = getColum(reader, "idproducto");
+                            _d.descripcion = getColum(reader, "descripcion");
+                            _d.idgrupo = getColum(reader, "idgrupo");
+                            _d.nombrecorto = getColum(reader, "nombrecorto");
+                            _d.comentario = getColum(reader, "comentario");
+                            _d.idinsumospresentaciones = getColum(reader, "idinsumospresentaciones");
+                            _d.descripcion_detalle = getColum(reader, "descripcion_detalle");
                             values.Add(_d);
                         }
                     }

@@ -35,9 +35,9 @@ namespace FService.Infrastructure.Persistence
                         // connection is disposed.
                         SqlDataReader rd = sqlComm.ExecuteReader();
                         // With no rows the loop is skipped and an empty list is returned.
-                        if (rd.HasRows == true)
+                        if (rd.HasRows)
                         {
-                            while (rd.Read() == true)
+                            while (rd.Read())
                             {
                                 // Declared dynamic so each assignment below adds a property named
                                 // exactly as written. Consumers must use these lowercase Spanish

@@ -21,12 +21,10 @@ namespace FService.Infrastructure.Persistence
         {
             // Values are concatenated as given, so a host, user or password containing a semicolon
             // would split into extra connection-string keywords.
-            string cadena = @"Data Source=" + sucursal.Connection.Host + ";" +
+            connectionString = @"Data Source=" + sucursal.Connection.Host + ";" +
                             "Initial Catalog=" + sucursal.Connection.DatabaseName + ";" +
                             "User ID=" + sucursal.Connection.User + ";" +
                             "Password=" + sucursal.Connection.Password + ";";
-
-            connectionString = cadena;
             logs = new Log();
         }
 
