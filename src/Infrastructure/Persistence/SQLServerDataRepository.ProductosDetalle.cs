@@ -99,10 +99,8 @@ namespace FService.Infrastructure.Persistence
                                 prod.excentoimpuestos = getColum(rd, "excentoimpuestos");
                                 prod.secuenciacompuesto = getColum(rd, "secuenciacompuesto");
                                 prod.finalizarsecuenciacompuesto = getColum(rd, "finalizarsecuenciacompuesto");
-                                // This line also sets comisionvendedor after
-                                // heredarmonitormodificadores. Moving it when editing changes only
-                                // its position, not the resulting record.
-                                prod.heredarmonitormodificadores = getColum(rd, "heredarmonitormodificadores");                                prod.comisionvendedor = getColum(rd, "comisionvendedor");
+                                prod.heredarmonitormodificadores = getColum(rd, "heredarmonitormodificadores");
+                                prod.comisionvendedor = getColum(rd, "comisionvendedor");
                                 prod.eliminarfiscal = getColum(rd, "eliminarfiscal");
                                 prod.enviarproduccionsimodificador = getColum(rd, "enviarproduccionsimodificador");
                                 prod.cargoadicional = getColum(rd, "cargoadicional");
@@ -112,9 +110,8 @@ namespace FService.Infrastructure.Persistence
                                 prod.usarmultiplicadorprodcomp = getColum(rd, "usarmultiplicadorprodcomp");
                                 prod.rentabilidadcedis = getColum(rd, "rentabilidadcedis");
                                 prod.idarea = getColum(rd, "idarea");
-                                // This line also sets politicapuntos after
-                                // permitirprodcompenmodif.
-                                prod.permitirprodcompenmodif = getColum(rd, "permitirprodcompenmodif");                                prod.politicapuntos = getColum(rd, "politicapuntos");
+                                prod.permitirprodcompenmodif = getColum(rd, "permitirprodcompenmodif");
+                                prod.politicapuntos = getColum(rd, "politicapuntos");
                                 prod.favorito = getColum(rd, "favorito");
                                 prod.idunidad = getColum(rd, "idunidad");
                                 prod.ocultarmitades = getColum(rd, "ocultarmitades");
