@@ -16,30 +16,30 @@ namespace FService.Infrastructure.Persistence
         public List<ExpandoObject> getChequesPagos(int id)
         {
             List<ExpandoObject> listado = new List<ExpandoObject>();
-            using (OleDbConnection conexio2 = new OleDbConnection(connectionString))
+            using (OleDbConnection conexion = new OleDbConnection(connectionString))
             {
                 try
                 {
-                    conexio2.Open();
-                    OleDbCommand oleDbCommand = new OleDbCommand("select * from chequespagos where folio=" + id + ";", conexio2);
-                    OleDbDataReader reader2 = oleDbCommand.ExecuteReader();
+                    conexion.Open();
+                    OleDbCommand oleDbCommand = new OleDbCommand("select * from chequespagos where folio=" + id + ";", conexion);
+                    OleDbDataReader reader = oleDbCommand.ExecuteReader();
                     // With no matching rows the loop is skipped and the list stays empty.
-                    if (reader2.HasRows)
+                    if (reader.HasRows)
                     {
-                        while (reader2.Read())
+                        while (reader.Read())
                         {
                             // ExpandoObject lets each column become a named member at runtime, so
                             // callers read the values through dynamic access.
                             dynamic element = new ExpandoObject();
-                            element.folio = getColum(reader2, "folio");
-                            element.idformadepago = getColum(reader2, "idformadepago");
-                            element.importe = getColum(reader2, "importe");
-                            element.propina = getColum(reader2, "propina");
-                            element.tipodecambio = getColum(reader2, "tipodecambio");
-                            element.referencia = getColum(reader2, "referencia");
-                            element.idturno_cierre = getColum(reader2, "idturno_cierre");
-                            element.procesado = getColum(reader2, "procesado");
-                            element.sistema_envio = getColum(reader2, "sistema_envio");
+                            element.folio = getColum(reader, "folio");
+                            element.idformadepago = getColum(reader, "idformadepago");
+                            element.importe = getColum(reader, "importe");
+                            element.propina = getColum(reader, "propina");
+                            element.tipodecambio = getColum(reader, "tipodecambio");
+                            element.referencia = getColum(reader, "referencia");
+                            element.idturno_cierre = getColum(reader, "idturno_cierre");
+                            element.procesado = getColum(reader, "procesado");
+                            element.sistema_envio = getColum(reader, "sistema_envio");
                             listado.Add(element);
                         }
                     }

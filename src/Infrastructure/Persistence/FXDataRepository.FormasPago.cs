@@ -27,53 +27,53 @@ namespace FService.Infrastructure.Persistence
                 using (OleDbConnection conn = new OleDbConnection(connectionString))
                 {
                     string qry = "select * from formasdepago;";
-                    OleDbCommand cmdll = new OleDbCommand(qry, conn);
+                    OleDbCommand cmd = new OleDbCommand(qry, conn);
                     conn.Open();
-                    OleDbDataReader drll = cmdll.ExecuteReader();
+                    OleDbDataReader reader = cmd.ExecuteReader();
                     // With no rows the loop is skipped and the empty list is returned.
-                    if (drll.HasRows)
+                    if (reader.HasRows)
                     {
 
-                        while (drll.Read())
+                        while (reader.Read())
                         {
                             // Members are added in this order, which is also the key order when
                             // the object is serialized with Newtonsoft.Json.
                             dynamic line = new ExpandoObject ();
-                            line.idformadepago = this.getColum(drll, "idformadepago");
-                            line.descripcion = this.getColum(drll, "descripcion");
-                            line.tipo = this.getColum(drll, "tipo");
-                            line.tipodecambio = this.getColum(drll, "tipodecambio");
-                            line.solicitareferencia = this.getColum(drll, "solicitareferencia");
-                            line.prioridadboton = this.getColum(drll, "prioridadboton");
-                            line.cuentacontableimporte = this.getColum(drll, "cuentacontableimporte");
-                            line.cuentacontablecomision = this.getColum(drll, "cuentacontablecomision");
-                            line.cuentacontableivacomision = this.getColum(drll, "cuentacontableivacomision");
-                            line.comision = this.getColum(drll, "comision");
-                            line.visible = this.getColum(drll, "visible");
-                            line.aceptapropina = this.getColum(drll, "aceptapropina");
-                            line.subtipo = this.getColum(drll, "subtipo");
-                            line.prefijo1 = this.getColum(drll, "prefijo1");
-                            line.prefijo2 = this.getColum(drll, "prefijo2");
-                            line.codigodeprefijoconsulta = this.getColum(drll, "codigodeprefijoconsulta");
-                            line.codigodeprefijoacumred = this.getColum(drll, "codigodeprefijoacumred");
-                            line.generapuntos = this.getColum(drll, "generapuntos");
-                            line.formatoimpresion = this.getColum(drll, "formatoimpresion");
-                            line.idfpagofiscal = this.getColum(drll, "idfpagofiscal");
-                            line.pagoenlinea = this.getColum(drll, "pagoenlinea");
-                            line.tipotarjeta = this.getColum(drll, "tipotarjeta");
-                            line.imagen = this.getColum(drll, "imagen");
-                            line.nofacturable = this.getColum(drll, "nofacturable");
+                            line.idformadepago = this.getColum(reader, "idformadepago");
+                            line.descripcion = this.getColum(reader, "descripcion");
+                            line.tipo = this.getColum(reader, "tipo");
+                            line.tipodecambio = this.getColum(reader, "tipodecambio");
+                            line.solicitareferencia = this.getColum(reader, "solicitareferencia");
+                            line.prioridadboton = this.getColum(reader, "prioridadboton");
+                            line.cuentacontableimporte = this.getColum(reader, "cuentacontableimporte");
+                            line.cuentacontablecomision = this.getColum(reader, "cuentacontablecomision");
+                            line.cuentacontableivacomision = this.getColum(reader, "cuentacontableivacomision");
+                            line.comision = this.getColum(reader, "comision");
+                            line.visible = this.getColum(reader, "visible");
+                            line.aceptapropina = this.getColum(reader, "aceptapropina");
+                            line.subtipo = this.getColum(reader, "subtipo");
+                            line.prefijo1 = this.getColum(reader, "prefijo1");
+                            line.prefijo2 = this.getColum(reader, "prefijo2");
+                            line.codigodeprefijoconsulta = this.getColum(reader, "codigodeprefijoconsulta");
+                            line.codigodeprefijoacumred = this.getColum(reader, "codigodeprefijoacumred");
+                            line.generapuntos = this.getColum(reader, "generapuntos");
+                            line.formatoimpresion = this.getColum(reader, "formatoimpresion");
+                            line.idfpagofiscal = this.getColum(reader, "idfpagofiscal");
+                            line.pagoenlinea = this.getColum(reader, "pagoenlinea");
+                            line.tipotarjeta = this.getColum(reader, "tipotarjeta");
+                            line.imagen = this.getColum(reader, "imagen");
+                            line.nofacturable = this.getColum(reader, "nofacturable");
                             // The member name differs from the column here: column
                             // "comisionreporte" is exposed as comisionreporte1 so it pairs with
                             // comisionreporte2. Renaming either side changes what consumers see.
-                            line.comisionreporte1 = this.getColum(drll, "comisionreporte");
-                            line.comisionreporte2 = this.getColum(drll, "comisionreporte2");
-                            line.tipoTarjetaBancaria = this.getColum(drll, "tipoTarjetaBancaria");
-                            line.idtipodescuento = this.getColum(drll, "idtipodescuento");
-                            line.idformapago_SAT = this.getColum(drll, "idformapago_SAT");
-                            line.servicecode = this.getColum(drll, "servicecode");
-                            line.leerbrazalete = this.getColum(drll, "leerbrazalete");
-                            line.cargohabitacion_eg = this.getColum(drll, "cargohabitacion_eg");
+                            line.comisionreporte1 = this.getColum(reader, "comisionreporte");
+                            line.comisionreporte2 = this.getColum(reader, "comisionreporte2");
+                            line.tipoTarjetaBancaria = this.getColum(reader, "tipoTarjetaBancaria");
+                            line.idtipodescuento = this.getColum(reader, "idtipodescuento");
+                            line.idformapago_SAT = this.getColum(reader, "idformapago_SAT");
+                            line.servicecode = this.getColum(reader, "servicecode");
+                            line.leerbrazalete = this.getColum(reader, "leerbrazalete");
+                            line.cargohabitacion_eg = this.getColum(reader, "cargohabitacion_eg");
 
                             result.Add(line);
                         }

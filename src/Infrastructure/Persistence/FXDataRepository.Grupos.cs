@@ -11,7 +11,7 @@ namespace FService.Infrastructure.Persistence
         public List<ExpandoObject> getGrupos()
         {
             // Created before the try and returned once every row is read.
-            List<ExpandoObject> vivo = new List<ExpandoObject>();
+            List<ExpandoObject> grupos = new List<ExpandoObject>();
 
             try
             {
@@ -31,31 +31,31 @@ namespace FService.Infrastructure.Persistence
                         {
                             // Each row becomes a dynamic record whose member names match the
                             // column names, so consumers read fields by name.
-                            dynamic dofy = new ExpandoObject();
-                            dofy.idgrupo = getColum(dr, "idgrupo");
-                            dofy.descripcion = getColum(dr, "descripcion");
-                            dofy.clasificacion = getColum(dr, "clasificacion");
-                            dofy.prioridad = getColum(dr, "prioridad");
-                            dofy.color = getColum(dr, "color");
-                            dofy.colorletra = getColum(dr, "colorletra");
-                            dofy.prioridadimpresion = getColum(dr, "prioridadimpresion");
-                            dofy.cambiacolorcuenta = getColum(dr, "cambiacolorcuenta");
-                            dofy.colorcuenta = getColum(dr, "colorcuenta");
-                            dofy.colorletracuenta = getColum(dr, "colorletracuenta");
-                            dofy.solicitaautorizacion = getColum(dr, "solicitaautorizacion");
-                            dofy.imagenmenuelectronico = getColum(dr, "imagenmenuelectronico");
-                            dofy.extmenu = getColum(dr, "extmenu");
-                            dofy.porcentajepropina = getColum(dr, "porcentajepropina");
-                            dofy.imagen_menu = getColum(dr, "imagen_menu");
-                            dofy.id_etiqueta = getColum(dr, "id_etiqueta");
-                            dofy.WorkspaceId = getColum(dr, "WorkspaceId");
-                            dofy.alcohol = getColum(dr, "alcohol");
-                            dofy.servicecode = getColum(dr, "servicecode");
-                            vivo.Add(dofy);
+                            dynamic grupo = new ExpandoObject();
+                            grupo.idgrupo = getColum(dr, "idgrupo");
+                            grupo.descripcion = getColum(dr, "descripcion");
+                            grupo.clasificacion = getColum(dr, "clasificacion");
+                            grupo.prioridad = getColum(dr, "prioridad");
+                            grupo.color = getColum(dr, "color");
+                            grupo.colorletra = getColum(dr, "colorletra");
+                            grupo.prioridadimpresion = getColum(dr, "prioridadimpresion");
+                            grupo.cambiacolorcuenta = getColum(dr, "cambiacolorcuenta");
+                            grupo.colorcuenta = getColum(dr, "colorcuenta");
+                            grupo.colorletracuenta = getColum(dr, "colorletracuenta");
+                            grupo.solicitaautorizacion = getColum(dr, "solicitaautorizacion");
+                            grupo.imagenmenuelectronico = getColum(dr, "imagenmenuelectronico");
+                            grupo.extmenu = getColum(dr, "extmenu");
+                            grupo.porcentajepropina = getColum(dr, "porcentajepropina");
+                            grupo.imagen_menu = getColum(dr, "imagen_menu");
+                            grupo.id_etiqueta = getColum(dr, "id_etiqueta");
+                            grupo.WorkspaceId = getColum(dr, "WorkspaceId");
+                            grupo.alcohol = getColum(dr, "alcohol");
+                            grupo.servicecode = getColum(dr, "servicecode");
+                            grupos.Add(grupo);
                         }
                     }
                 }
-                return vivo;
+                return grupos;
             }
             catch (Exception)
             {

@@ -32,24 +32,24 @@ namespace FService.Infrastructure.Persistence
                     {
                         while (dr.Read())
                         {
-                            dynamic xpando = new ExpandoObject();
+                            dynamic movimiento = new ExpandoObject();
 
-                            xpando.fecha = this.getColumDate(dr, "fecha");
-                            xpando.movto = this.getColum(dr, "movto");
-                            xpando.idcompra = this.getColum(dr, "idcompra");
-                            xpando.traspaso = this.getColum(dr, "traspaso");
-                            xpando.invfisico = this.getColum(dr, "invfisico");
+                            movimiento.fecha = this.getColumDate(dr, "fecha");
+                            movimiento.movto = this.getColum(dr, "movto");
+                            movimiento.idcompra = this.getColum(dr, "idcompra");
+                            movimiento.traspaso = this.getColum(dr, "traspaso");
+                            movimiento.invfisico = this.getColum(dr, "invfisico");
                             // insumo is read as idinsumospresentaciones. Code that reads these
                             // objects depends on the member names used here.
-                            xpando.idconcepto = this.getColum(dr, "idconcepto");
-                            xpando.idinsumospresentaciones = this.getColum(dr, "insumo");
-                            xpando.costo = this.getColum(dr, "costo");
-                            xpando.cantidad = this.getColum(dr, "cantidad");
-                            xpando.idalmacen = this.getColum(dr, "idalmacen");
-                            xpando.idpedido = this.getColum(dr, "idpedido");
-                            xpando.enviadoacentral = this.getColum(dr, "enviadoacentral");
+                            movimiento.idconcepto = this.getColum(dr, "idconcepto");
+                            movimiento.idinsumospresentaciones = this.getColum(dr, "insumo");
+                            movimiento.costo = this.getColum(dr, "costo");
+                            movimiento.cantidad = this.getColum(dr, "cantidad");
+                            movimiento.idalmacen = this.getColum(dr, "idalmacen");
+                            movimiento.idpedido = this.getColum(dr, "idpedido");
+                            movimiento.enviadoacentral = this.getColum(dr, "enviadoacentral");
 
-                            list.Add(xpando);
+                            list.Add(movimiento);
                         }
 
                     }
@@ -96,11 +96,11 @@ namespace FService.Infrastructure.Persistence
                     {
                         while (dr.Read())
                         {
-                            dynamic pando = new ExpandoObject();
-                            pando.idalmacen = this.getColum(dr, "idalmacen");
-                            pando.entradas = this.getColum(dr, "entradas");
-                            pando.salidas = this.getColum(dr, "salidas");
-                            list.Add(pando);
+                            dynamic kpi = new ExpandoObject();
+                            kpi.idalmacen = this.getColum(dr, "idalmacen");
+                            kpi.entradas = this.getColum(dr, "entradas");
+                            kpi.salidas = this.getColum(dr, "salidas");
+                            list.Add(kpi);
                         }
                     }
                 }

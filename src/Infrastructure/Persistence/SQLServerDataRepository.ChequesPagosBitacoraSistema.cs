@@ -67,7 +67,7 @@ namespace FService.Infrastructure.Persistence
         /// </summary>
         public List<ExpandoObject> getBitacoraSistema(DateTime ini, DateTime fin)
         {
-            var chequepago = new List<ExpandoObject>();
+            var bitacora = new List<ExpandoObject>();
 
             try
             {
@@ -99,7 +99,7 @@ namespace FService.Infrastructure.Persistence
                             fila.numcheque = getColum(data, "numcheque");
                             fila.usuariosolicita = getColum(data, "usuariosolicita");
                             fila.tipoalerta = getColum(data, "tipoalerta");
-                            chequepago.Add(fila);
+                            bitacora.Add(fila);
                         }
                     }
                     conn.Close();
@@ -107,7 +107,7 @@ namespace FService.Infrastructure.Persistence
 
                 // The return sits outside the using block, so the connection is already disposed
                 // when the list is handed back.
-                return chequepago;
+                return bitacora;
             }
             catch (Exception e)
             {

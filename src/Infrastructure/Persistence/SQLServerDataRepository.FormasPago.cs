@@ -21,10 +21,10 @@ namespace FService.Infrastructure.Persistence
             {
                 using (SqlConnection cn = new SqlConnection(connectionString))
                 {
-                    SqlCommand QCommandD = new SqlCommand("select * from formasdepago;", cn);
+                    SqlCommand cmd = new SqlCommand("select * from formasdepago;", cn);
                     cn.Open();
 
-                    var SQLReader = QCommandD.ExecuteReader();
+                    var SQLReader = cmd.ExecuteReader();
                     // With no rows the loop is skipped and an empty list is returned.
                     if (SQLReader.HasRows)
                     {

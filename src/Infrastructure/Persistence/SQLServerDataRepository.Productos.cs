@@ -30,15 +30,15 @@ namespace FService.Infrastructure.Persistence
                     {
                         while (reader.Read())
                         {
-                            dynamic _d = new ExpandoObject();
-                            _d.idproducto = getColum(reader, "idproducto");
-                            _d.descripcion = getColum(reader, "descripcion");
-                            _d.idgrupo = getColum(reader, "idgrupo");
-                            _d.nombrecorto = getColum(reader, "nombrecorto");
-                            _d.comentario = getColum(reader, "comentario");
-                            _d.idinsumospresentaciones = getColum(reader, "idinsumospresentaciones");
-                            _d.descripcion_detalle = getColum(reader, "descripcion_detalle");
-                            values.Add(_d);
+                            dynamic producto = new ExpandoObject();
+                            producto.idproducto = getColum(reader, "idproducto");
+                            producto.descripcion = getColum(reader, "descripcion");
+                            producto.idgrupo = getColum(reader, "idgrupo");
+                            producto.nombrecorto = getColum(reader, "nombrecorto");
+                            producto.comentario = getColum(reader, "comentario");
+                            producto.idinsumospresentaciones = getColum(reader, "idinsumospresentaciones");
+                            producto.descripcion_detalle = getColum(reader, "descripcion_detalle");
+                            values.Add(producto);
                         }
                     }
                     conn.Close();
