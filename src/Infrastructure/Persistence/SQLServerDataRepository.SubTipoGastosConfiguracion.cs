@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Linq;
 using System.Security.Policy;
-using System.Web;
 using RestSharp;
 using FService.Domain.Utils;
 
